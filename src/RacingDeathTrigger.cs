@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class RacingDeathTrigger : MonoBehaviour
+{
+
+	void OnTriggerEnter(Collider col)
+    {
+        // Any collider tagged Player revives the PlayerCar singleton, whichever object it was.
+        if ( col.tag == "Player" )
+            SingletonBehaviour<PlayerCar>.Instance.Revive();
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SpinnerOpenButton : MonoBehaviour
+{
+    public GameObject m_freeSpinNotification;
+
+    public void SetNotificationEnabled(bool enabled)
+    {
+        // Shows or hides the free spin badge on the menu button.
+        m_freeSpinNotification.SetActive(enabled);
+    }
+
+    public void OpenSpinnerPage()
+    {
+        SingletonBehaviour<SpinnerPage>.Instance.Open();
+    }
+}

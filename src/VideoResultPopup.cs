@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Popup that reports whether a rewarded video paid out.
+/// </summary>
+public class VideoResultPopup : Popup {
+
+    public GameObject m_contentSuccess;
+    public GameObject m_contentFailed;
+
+    public Text m_textAmount;
+
+	public void InitializeSuccess()
+    {
+        Open();
+        m_contentSuccess.SetActive(true);
+        m_contentFailed.SetActive(false);
+
+        // This path always shows a fixed reward of 150.
+        m_textAmount.text = 150.ToString();
+    }
+
+    public void InitializeSuccessWithAmount(int amount)
+    {
+        Open();
+        m_contentSuccess.SetActive(true);
+        m_contentFailed.SetActive(false);
+
+        m_textAmount.text = amount.ToString();
+    }
+
+    /// <summary>
+    /// Unlike the success paths, this does not call Open, so the popup must already be open to be
+    /// seen.
+    /// </summary>
+    public void InitializeFailed()
+    {
+        m_contentSuccess.SetActive(false);
+        m_contentFailed.SetActive(true);
+    }
+}
