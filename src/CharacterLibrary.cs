@@ -6,7 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class CharacterLibraryItem
 {
-    public enum UnlockType {  Free, Ad, IAP, SC };
+    public enum UnlockType {  Free, Ad, IAP, SC, None = Free };
 
     public Character Character;
     

@@ -77,7 +77,8 @@ public class EpisodePage : MonoBehaviour {
 	{
 		SetEpisodeTopic(m_epDef.Name);
 
-		// Episode types other than Category and Boss only get their topic set.
+		// Story (Category, the same as Levels) and Boss episodes set up their buttons; others only
+		// get their topic set.
 		if(m_epDef.Type == EpisodeDefinition.EpisodeType.Category)
 		{
 			if(m_levelSelection.IsEpisodeLocked(m_epDef))

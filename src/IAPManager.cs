@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using IAPItem = IAPDefinitions.IAP_ID;
 
 public class IAPDefinition
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine.UI.Extensions;
 using System.Collections.Generic;
 using System.Linq;
-using Rallavio.Fridge.Store;
 
 public class LevelSelection : MonoBehaviour 
 {

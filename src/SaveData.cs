@@ -163,7 +163,8 @@ public static class SaveData
         LevelDefinition level = new LevelDefinition("Ep001Level001");
         SaveLevelLocked(level, false);
 
-        EpisodeDefinition episode = new EpisodeDefinition("Kitchen Nightmares I");
+        // Episodes are keyed by their display name, so the first one is taken from its definition.
+        EpisodeDefinition episode = EpisodeDefinitions.GetStoryEpisodeDefinition(EpisodeDefinitions.StoryEpisodeID.KitchenI);
         SaveEpisodeLocked(episode, false);
 
         // Needs CharacterLibrary.Instance to exist, so CharacterLibrary must have run Awake first.

@@ -5,6 +5,15 @@ public class SceneController : MonoBehaviour
 {
     public static string InitSceneName = "Init";
 
+    /// <summary>
+    /// Sits in the Init scene beside the managers kept across scenes, and goes on to the menu once
+    /// they have started.
+    /// </summary>
+    void Start()
+    {
+        LoadMainMenu();
+    }
+
     public static void LoadSceneWithLoadingScreen(string scene)
     {
         ResetTimeScale();

@@ -55,6 +55,10 @@ namespace ALVORIA.CrossPromotion
             {
                 return;
             }
+
+            // The load is kept so that Timer can stop it, and the timer so that a finished load can.
+            m_loadRoutine = StartCoroutine(LoadData());
+            m_timeOutRoutine = StartCoroutine(Timer());
         }
 
         /// <summary>
