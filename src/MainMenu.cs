@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Runs the menu scene: on start the first-launch save, the spinner, the currency HUD and the rate
@@ -21,7 +20,11 @@ public class MainMenu : SingletonBehaviour<MainMenu>
     public RateThisAppPage m_rateThisAppPage;
     public ParticleSystem m_scParticle;
 
-    EventSystem m_eventSystem;
+    /// <summary>
+    /// Full-screen invisible panel on top of the menu canvas; while active it catches every tap and
+    /// drag, so no menu button or scroll gets them.
+    /// </summary>
+    public GameObject m_inputBlocker;
 
     bool m_mainPageShown = true;
     bool m_racingMenuOpen;
@@ -35,14 +38,12 @@ public class MainMenu : SingletonBehaviour<MainMenu>
 
         MainPage = FindObjectOfType<MainPage>();
         LevelSelection = FindObjectOfType<LevelSelection>();
+
+        SetInput(true);
     }
 
     void Start()
     {
-        // Kept here because EventSystem.current is null while disabled, so SetInput(true) could not
-        // find it again. It is set in the EventSystem's OnEnable, which may come after this Awake.
-        m_eventSystem = EventSystem.current;
-
         // Start, not Awake: every Awake of the scene, CharacterLibrary's included, has run by now.
         // The coins go in with the first assets, so a second launch changes nothing.
         if (!SaveData.HasLaunchedBefore())
@@ -74,11 +75,12 @@ public class MainMenu : SingletonBehaviour<MainMenu>
     }
 
     /// <summary>
-    /// Every button press and scroll drag of the menu goes through the scene's EventSystem.
+    /// Raises the blocker rather than switching the EventSystem: EventSystem.current turns null while
+    /// it is disabled, and the kept UserInput reads it on every held press.
     /// </summary>
     public void SetInput(bool enabled)
     {
-        m_eventSystem.enabled = enabled;
+        m_inputBlocker.SetActive(!enabled);
     }
 
     /// <summary>

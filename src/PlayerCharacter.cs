@@ -54,6 +54,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 	private bool m_leftFootNext = true;
 	private bool m_holding;
+	private bool m_swiped;
 	private bool m_hasDashed;
 	private bool m_dashTutorialShown;
 
@@ -68,6 +69,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 	void OnEnable()
 	{
+		UserInput.OnDown += OnPress;
 		UserInput.OnUp += OnTap;
 		UserInput.OnDelayedDown += OnHoldStart;
 		UserInput.OnForcedUp += OnRelease;
@@ -76,6 +78,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 	void OnDisable()
 	{
+		UserInput.OnDown -= OnPress;
 		UserInput.OnUp -= OnTap;
 		UserInput.OnDelayedDown -= OnHoldStart;
 		UserInput.OnForcedUp -= OnRelease;
@@ -151,9 +154,17 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 	// ---------------------------------------------------------------- input
 
+	void OnPress()
+	{
+		m_swiped = false;
+	}
+
+	/// <summary>
+	/// UserInput also sends a release after a quick swipe; that press was the dash, not a step.
+	/// </summary>
 	void OnTap()
 	{
-		if (!CanMove())
+		if (m_swiped || !CanMove())
 		{
 			return;
 		}
@@ -182,6 +193,8 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 	/// </summary>
 	void OnSwipe(Vector3 direction)
 	{
+		m_swiped = true;
+
 		if (!CanMove())
 		{
 			return;

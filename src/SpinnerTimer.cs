@@ -19,7 +19,9 @@ public class SpinnerTimer : MonoBehaviour
     // Seconds since the last spin; a free spin is waiting once it reaches FreeSpinInterval.
     static float s_timer;
     static float s_lastTime;
-    static bool s_loaded;
+    // The count is loaded once for each TimeManager, which lives as long as the app: its suspend
+    // stamp is the one the saved count belongs to.
+    static TimeManager s_timeManager;
 
     bool m_hadFreeSpin;
 
@@ -39,12 +41,12 @@ public class SpinnerTimer : MonoBehaviour
 
         PlayerPrefs.SetFloat (SaveKey, s_timer);
         // The count is saved with a fresh stamp, so the next launch adds just the time since.
-        SingletonBehaviour<TimeManager>.Instance.SaveCurrentTimeStamp ();
+        s_timeManager.SaveCurrentTimeStamp ();
     }
 
     static void Tick () 
     {
-        if (!s_loaded) Load ();
+        if (s_timeManager != SingletonBehaviour<TimeManager>.Instance) Load ();
 
         float now = Time.unscaledTime;
         s_timer += now - s_lastTime;
@@ -53,14 +55,17 @@ public class SpinnerTimer : MonoBehaviour
 
     static void Load () 
     {
-        s_loaded = true;
+        s_timeManager = SingletonBehaviour<TimeManager>.Instance;
         s_lastTime = Time.unscaledTime;
 
-        // The saved count belongs to the suspend stamp, so the time since then is added. Without a
-        // save (first launch) a free spin is waiting.
-        s_timer = PlayerPrefs.GetFloat (SaveKey, FreeSpinInterval) + SingletonBehaviour<TimeManager>.Instance.SecondsSinceSuspend;
+        // The time since the stamp is added to the saved count. Without a save (first launch) a
+        // free spin is waiting.
+        s_timer = PlayerPrefs.GetFloat (SaveKey, FreeSpinInterval) + s_timeManager.SecondsSinceSuspend;
 
+        // Removed first so that a new TimeManager never gets the handlers twice.
+        TimeManager.OnApplicationPaused -= OnPaused;
         TimeManager.OnApplicationPaused += OnPaused;
+        TimeManager.OnApplicationUnpaused -= OnUnpaused;
         TimeManager.OnApplicationUnpaused += OnUnpaused;
     }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.IsLiteral) continue;
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     bool engineType = t.Assembly == s_engine;
                     if (engineType || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
