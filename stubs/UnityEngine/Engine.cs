@@ -82,7 +82,7 @@ namespace UnityEngine
                 foreach (Component c in snapshot)
                 {
                     Rigidbody rb = c as Rigidbody;
-                    if (rb != null && !rb.m_destroyed && rb.gameObject.activeInHierarchy) rb.Simulate(Time.fixedDeltaTime * Time.timeScale);
+                    if (rb != null && !rb.m_destroyed && rb.gameObject.activeInHierarchy) rb.Simulate(Time.deltaTime);
                 }
             }
 
@@ -191,6 +191,8 @@ namespace UnityEngine
             {
                 c.m_awoken = true;
                 Send(c, "Awake");
+                // As the engine does when an object starts: the app is not paused.
+                if (c is Behaviour) Send(c, "OnApplicationPause", false);
             }
             Behaviour b = c as Behaviour;
             if (b != null && b.enabled && !b.m_onEnableCalled && b.isActiveAndEnabled)
