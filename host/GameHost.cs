@@ -86,12 +86,29 @@ public static class GameHost
                 return;
             }
         }
+        // A button wired in code (AddListener) has no method to name: "onClick" raises its event.
+        Button button = go.GetComponent<Button>();
+        if (method == "onClick" && arg == null && button != null)
+        {
+            try
+            {
+                button.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            Frames(1);
+            return;
+        }
         throw new ArgumentException(objectName + " has no public " + method + (arg == null ? "()" : "(arg)"));
     }
 
     static object Convert(string arg, Type type)
     {
         if (type.IsEnum) return Enum.Parse(type, arg);
+        // A store button's product, given by its IAP_ID name.
+        if (type == typeof(IAPDefinition)) return IAPManager.GetIAPDefinition((IAPDefinitions.IAP_ID)Enum.Parse(typeof(IAPDefinitions.IAP_ID), arg));
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 

@@ -149,18 +149,22 @@ public class IAPManager : SingletonBehaviour<IAPManager>
         
         if (string.Equals(args.purchasedProduct.definition.id, GetIAPDefinition(IAPItem.SCPack01).ID, StringComparison.Ordinal))
         {
+            ResourceManager.AddSC(IAPDefinitions.GetSCPackDefinition(IAPItem.SCPack01).GetFullAmount());
             Debug.Log(string.Format("ProcessPurchase Success. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (string.Equals(args.purchasedProduct.definition.id, GetIAPDefinition(IAPItem.SCPack02).ID, StringComparison.Ordinal))
         {
+            ResourceManager.AddSC(IAPDefinitions.GetSCPackDefinition(IAPItem.SCPack02).GetFullAmount());
             Debug.Log(string.Format("ProcessPurchase Success. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, GetIAPDefinition(IAPItem.SCPack03).ID, StringComparison.Ordinal))
         {
+            ResourceManager.AddSC(IAPDefinitions.GetSCPackDefinition(IAPItem.SCPack03).GetFullAmount());
             Debug.Log(string.Format("ProcessPurchase Success. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, GetIAPDefinition(IAPItem.SCPack04).ID, StringComparison.Ordinal))
         {
+            ResourceManager.AddSC(IAPDefinitions.GetSCPackDefinition(IAPItem.SCPack04).GetFullAmount());
             Debug.Log(string.Format("ProcessPurchase Success. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, GetIAPDefinition(IAPItem.UnlimitedDash).ID, StringComparison.Ordinal))

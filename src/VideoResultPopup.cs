@@ -30,12 +30,9 @@ public class VideoResultPopup : Popup {
         m_textAmount.text = amount.ToString();
     }
 
-    /// <summary>
-    /// Unlike the success paths, this does not call Open, so the popup must already be open to be
-    /// seen.
-    /// </summary>
     public void InitializeFailed()
     {
+        Open();
         m_contentSuccess.SetActive(false);
         m_contentFailed.SetActive(true);
     }

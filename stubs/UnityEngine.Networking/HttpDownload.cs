@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
 
         public HttpDownload(string url)
         {
-            m_task = Task.Run(delegate { Fetch(url); });
+            m_task = Fetch(url);
         }
 
         /// <summary>
@@ -38,13 +38,13 @@ namespace UnityEngine.Networking
             get { return IsDone ? m_error : null; }
         }
 
-        private void Fetch(string url)
+        private async Task Fetch(string url)
         {
             try
             {
-                using (HttpResponseMessage response = m_client.GetAsync(MapUrl(url)).GetAwaiter().GetResult())
+                using (HttpResponseMessage response = await m_client.GetAsync(MapUrl(url)).ConfigureAwait(false))
                 {
-                    m_bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    m_bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode)
                     {
                         m_error = (int)response.StatusCode + " " + response.ReasonPhrase;

@@ -468,6 +468,8 @@ namespace UnityEngine
         {
             Collider ca = a.GetComponent<Collider>() ?? a.GetComponentInChildren<Collider>();
             Collider cb = b.GetComponent<Collider>() ?? b.GetComponentInChildren<Collider>();
+            // As in the engine, a disabled collider takes part in no contact.
+            if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
             bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
             if (trigger)
             {
