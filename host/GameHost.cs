@@ -43,7 +43,15 @@ public static class GameHost
         }
         if (s_promoServerFolder != null || !host.StartsWith("127.0.0.1:")) return;
         s_promoServerFolder = Path.Combine(AppContext.BaseDirectory, "crosspromo");
-        CrossPromoServer.Start(s_promoServerFolder, host);
+        try
+        {
+            CrossPromoServer.Start(s_promoServerFolder, host);
+        }
+        catch (System.Net.HttpListenerException e)
+        {
+            // Another run already serves that address.
+            Debug.LogWarning("Promo server not started on " + host + ": " + e.Message);
+        }
     }
 
     public static void Frames(int count)

@@ -173,7 +173,7 @@ public static partial class Scenes
                 Prop(name, Side(slot, 2f), true).AddComponent<PuzzleDryRoom>();
                 for (int i = 1; i <= 3; i++)
                 {
-                    GameObject roll = Prop("PaperRoll" + i, Side(slot, -2f - i), false);
+                    GameObject roll = Prop(name + "Roll" + i, Side(slot, -2f - i), false);
                     roll.AddComponent<Rigidbody>();
                     roll.AddComponent<TriggerableObject>().m_identifierIndex = 55;
                 }

@@ -86,7 +86,7 @@ public static partial class Scenes
         ui.RacingHUD = SceneKit.Ui<RacingHUD>("RacingHUD", root);
         ui.RacingPrewarm = BuildRacingPrewarm(root);
 
-        ui.VideoResult = Page<VideoResultPopup>("VideoResultPopup", root, false);
+        ui.VideoResult = Page<VideoResultPopup>("LevelVideoResult", root, false);
         ui.WalkChallengeHUD = SceneKit.Ui<WalkChallengeHUD>("WalkChallengeHUD", root);
 
         SpecialCooldownTimer dashMeter = SceneKit.Ui<SpecialCooldownTimer>("DashMeter", root);

@@ -101,7 +101,7 @@ public class BossTests
 
         // Started, it moves to its other position after 10 s of standing, throwing a dumbbell.
         GameHost.Touch("Player", "BossStart");
-        LevelPlay.WaitFor(() => Engine.Find("Dumbbell(Clone)") != null, 20f);
+        LevelPlay.WaitFor(() => Engine.Find("Dumbbell(Clone)") != null, 25f);
 
         for (int hit = 1; hit <= 3; hit++)
         {

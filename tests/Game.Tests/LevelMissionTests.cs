@@ -113,4 +113,63 @@ public class LevelMissionTests
         Assert.Equal(6f, LevelPlay.PlayerPosition.z, 2);
         Assert.False(LevelPlay.Active("DashMeterContent"));
     }
+
+    [Theory]
+    [InlineData("Ep002Level002", "DryRoom")]
+    [InlineData("Ep007Level003", "LiftPile")]
+    [InlineData("Ep006Level003", "CarryShield")]
+    [InlineData("Ep005Level005", "BreakGlass")]
+    [InlineData("Ep002Level001", "CoolIron")]
+    [InlineData("Ep002Level002", "Lollipop")]
+    public void PuzzlesAndFindsReportTheirMissionsThroughTheirOwnObjects(string scene, string goal)
+    {
+        TestGame.Start();
+        LevelPlay.Start(scene);
+        MissionManager.MissionPair mission = MissionManager.Instance.CurrentMissions.Find(m => m.InitialMission.SubType.ToString().EndsWith("_" + goal));
+
+        switch (goal)
+        {
+            case "DryRoom":
+                // Three rolls dropped in the room; two are not enough.
+                GameHost.Touch("DryRoom", "DryRoomRoll1");
+                GameHost.Touch("DryRoom", "DryRoomRoll2");
+                Assert.False(mission.Completed);
+                GameHost.Touch("DryRoom", "DryRoomRoll3");
+                break;
+            case "LiftPile":
+                // Each walk into the zone adds a piece; the third completes the pile.
+                GameHost.Touch("Player", "LiftPileZone");
+                GameHost.Touch("Player", "LiftPileZone");
+                Assert.True(LevelPlay.Active("LiftPilePiece2"));
+                Assert.False(mission.Completed);
+                GameHost.Touch("Player", "LiftPileZone");
+                break;
+            case "CarryShield":
+                // Only the carried shield sets off its zone, which uses it up.
+                GameHost.Touch("Player", "CarryShieldZone");
+                Assert.False(mission.Completed);
+                GameHost.Touch("Player", "CarryShield");
+                Assert.True(PlayerCharacter.Instance.IsCarryingObject);
+                GameHost.Touch("CarryShieldZone", "CarryShield");
+                Assert.False(PlayerCharacter.Instance.IsCarryingObject);
+                Assert.Null(Engine.Find("CarryShield"));
+                break;
+            case "BreakGlass":
+                GameHost.Touch("Player", "BreakGlass");
+                Assert.False(LevelPlay.Active("BreakGlassPane"));
+                Assert.True(LevelPlay.Active("BreakGlassShards"));
+                break;
+            case "Lollipop":
+                // Found once its pick-up animation has run.
+                GameHost.Touch("Player", "Lollipop");
+                GameHost.Wait(0.1f);
+                Assert.False(LevelPlay.Active("Lollipop"));
+                break;
+            default:
+                GameHost.Touch("Player", goal);
+                break;
+        }
+        Assert.True(mission.Completed);
+        Assert.True(SaveData.IsMissionCompleted(GameManager.CurrentLevel, mission.InitialMission));
+    }
 }

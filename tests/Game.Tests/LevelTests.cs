@@ -143,21 +143,27 @@ public class LevelTests
         int coins = ResourceManager.CurrentSCAmount;
         GameHost.Click("RewardedAdButton", "ViewAd");
         Assert.Equal(coins + 150, ResourceManager.CurrentSCAmount);
-        Assert.True(LevelPlay.Active("VideoResultPopupContent"));
+        Assert.True(LevelPlay.Active("LevelVideoResultContent"));
     }
 
     [Fact]
-    public void LevelPlaysItsStartClipAmbientAndMusicWithTheSavedMutes()
+    public void LevelPlaysItsStartClipThenMusicWithAmbientAndTheSavedMutes()
     {
         TestGame.Start();
         SaveData.SetMusicMuted(true);
-        LevelPlay.Load("Ep001Level001");
+        GameManager.CurrentLevel = LevelDefinitions.GetLevelDefinitionByLevelName("Ep001Level001");
+        SceneController.LoadSceneWithLoadingScreen("Ep001Level001");
+        LevelPlay.WaitFor(() => Engine.ActiveSceneName == "Ep001Level001" && AudioManager.Instance != null && AudioManager.Instance.m_ambientSourcePrimary.isPlaying, 5f);
 
+        // The start clip plays first; the music waits for its end.
         AudioManager audio = AudioManager.Instance;
         Assert.Equal("Ambient", audio.m_ambientSourcePrimary.clip.name);
-        Assert.True(audio.m_ambientSourcePrimary.isPlaying);
+        Assert.True(audio.m_sfxSourceFlat.isPlaying);
+        Assert.False(audio.m_musicSourcePrimary.isPlaying);
+        GameHost.Wait(0.6f);
         Assert.Equal("Music", audio.m_musicSourcePrimary.clip.name);
         Assert.True(audio.m_musicSourcePrimary.isPlaying);
+
         Assert.True(audio.m_musicSourcePrimary.mute);
         Assert.False(audio.m_ambientSourcePrimary.mute);
         Assert.False(audio.m_sfxSourceFlat.mute);
