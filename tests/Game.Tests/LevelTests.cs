@@ -128,10 +128,12 @@ public class LevelTests
             LevelPlay.Restarted("Ep001Level001");
         }
 
-        // The interval's run ends with the promo square.
+        // The interval's run ends with the promo square of another game, which opens its link.
         GameHost.Touch("Player", "Goal");
         Assert.True(LevelPlay.Active("CrossPromoSquareContent"));
         Assert.False(LevelPlay.Active("RewardedAdButton"));
+        GameHost.Click("CrossPromoSquare", "onClick");
+        Assert.True(TestGame.Logged("OpenURL: https://store.example/android/promo-game-a"));
 
         // The next with the rewarded button instead, which pays 150 coins.
         GameHost.Click("IngameUIManager", "Restart");
