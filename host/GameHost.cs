@@ -80,8 +80,11 @@ public static class GameHost
             foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (m.Name != method || ps.Length != (arg == null ? 0 : 1)) continue;
-                object[] args = arg == null ? null : new object[] { Convert(arg, ps[0].ParameterType) };
+                if (m.Name != method) continue;
+                // With no ARG, a handler that takes event data only (IPointerDownHandler...) gets null.
+                bool noEventData = arg == null && ps.Length == 1 && typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(ps[0].ParameterType) && c.GetType().GetMethod(method, Type.EmptyTypes) == null;
+                if (ps.Length != (arg == null ? 0 : 1) && !noEventData) continue;
+                object[] args = arg == null ? new object[ps.Length] : new object[] { Convert(arg, ps[0].ParameterType) };
                 try
                 {
                     m.Invoke(c, args);
@@ -179,6 +182,8 @@ public static class GameHost
         GameObject go = Find(objectName);
         StringBuilder text = new StringBuilder();
         text.Append(go.name).Append(go.activeInHierarchy ? " (active)" : (go.activeSelf ? " (inactive parent)" : " (inactive)")).Append('\n');
+        // A scene object (not UI): where it stands and which way it faces, e.g. a steered car.
+        if (!(go.transform is RectTransform)) text.Append("  position ").Append(go.transform.position).Append(", heading ").Append(go.transform.eulerAngles.y.ToString("0")).Append('\n');
         foreach (Text t in go.GetComponentsInChildren<Text>(true))
         {
             text.Append("  ").Append(t.name).Append(t.gameObject.activeInHierarchy ? "" : " (hidden)").Append(": ").Append(t.text).Append('\n');

@@ -42,6 +42,8 @@ namespace UnityEngine.AI
 
             Vector3 direction = toTarget.normalized;
             transform.position = transform.position + direction * step;
+            // An agent turns to face where it goes.
+            transform.rotation = Quaternion.LookRotation(direction);
             m_velocity = direction * speed;
         }
 
