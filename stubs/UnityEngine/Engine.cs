@@ -327,7 +327,6 @@ namespace UnityEngine
                 rectTo.anchoredPosition = rectFrom.anchoredPosition;
                 rectTo.anchorMin = rectFrom.anchorMin;
                 rectTo.anchorMax = rectFrom.anchorMax;
-                rectTo.sizeDelta = rectFrom.sizeDelta;
             }
 
             foreach (Component c in source.m_components)
@@ -481,13 +480,6 @@ namespace UnityEngine
                 SendToObject(a, "OnCollisionEnter", new Collision(cb, relativeVelocity));
                 SendToObject(b, "OnCollisionEnter", new Collision(ca, -relativeVelocity));
             }
-        }
-
-        /// <summary>The end of a contact: OnTriggerExit on both.</summary>
-        public static void Untouch(GameObject a, GameObject b)
-        {
-            SendToObject(a, "OnTriggerExit", b.GetComponent<Collider>() ?? b.GetComponentInChildren<Collider>());
-            SendToObject(b, "OnTriggerExit", a.GetComponent<Collider>() ?? a.GetComponentInChildren<Collider>());
         }
 
         static void SendToObject(GameObject go, string message, object arg)

@@ -51,11 +51,6 @@ namespace UnityEngine
         {
             m_positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_positions[index];
-        }
     }
 
     public sealed class Camera : Behaviour

@@ -18,9 +18,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; }
         public static float time { get { return s_time; } }
         public static float unscaledTime { get { return s_unscaledTime; } }
-        public static float realtimeSinceStartup { get { return s_unscaledTime; } }
         public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
 
         static Time()
         {
@@ -56,8 +54,7 @@ namespace UnityEngine
         Escape = 27,
         Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
     /// <summary>Pointer and keys as the host feeds them; read once a frame.</summary>
@@ -144,8 +141,6 @@ namespace UnityEngine
 
         /// <summary>This machine: a player, not the editor, so no editor shortcut runs.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-
-        public static bool isEditor { get { return false; } }
 
         /// <summary>The setting GAME_DATA_DIR, else a folder beside the program.</summary>
         public static string persistentDataPath

@@ -40,28 +40,9 @@ namespace UnityEngine
             Engine.HierarchyChanged(gameObject, wasActive);
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_parent != null) t = t.m_parent;
-                return t;
-            }
-        }
-
         public int childCount { get { return m_children.Count; } }
 
         public Transform GetChild(int index) { return m_children[index]; }
-
-        public Transform Find(string name)
-        {
-            foreach (Transform child in m_children)
-            {
-                if (child.name == name) return child;
-            }
-            return null;
-        }
 
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
@@ -140,16 +121,6 @@ namespace UnityEngine
             rotation = Quaternion.LookRotation(worldPosition - position);
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
-        }
-
         public void Rotate(Vector3 eulers)
         {
             m_localRotation = m_localRotation * Quaternion.Euler(eulers);
@@ -161,6 +132,5 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get; set; }
         public Vector2 anchorMin { get; set; }
         public Vector2 anchorMax { get; set; }
-        public Vector2 sizeDelta { get; set; }
     }
 }
