@@ -31,9 +31,6 @@ public class MainMenu : SingletonBehaviour<MainMenu>
 
     public override void Awake()
     {
-        // The menu belongs to its scene: levels test Instance for null, and a menu kept from an
-        // earlier visit would hold the pages of a scene that is gone.
-        m_dontDestroyOnLoad = false;
         base.Awake();
 
         MainPage = FindObjectOfType<MainPage>();

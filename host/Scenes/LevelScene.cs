@@ -59,8 +59,8 @@ public static partial class Scenes
         IngameUIManager ui = SceneSingleton<IngameUIManager>(root);
 
         ui.m_tapToStart = SceneKit.Obj("TapToStart", root, true);
-        ui.m_dashTutorial = Inactive(SceneKit.Obj("DashTutorial", root, true));
-        ui.m_racingInput = Inactive(SceneKit.Obj("RacingInput", root, true));
+        ui.m_dashTutorial = Hidden("DashTutorial", root);
+        ui.m_racingInput = Hidden("RacingInput", root);
         ui.m_pauseButton = SceneKit.Obj("PauseButton", root, true);
 
         ui.IngameMissionsPage = BuildMissionsPage(root);
@@ -68,10 +68,10 @@ public static partial class Scenes
         ui.RevivePage = BuildRevivePage(root);
 
         ui.CutsceneUI = SceneKit.Ui<CutsceneUI>("CutsceneUI", root);
-        ui.CutsceneUI.m_content = Inactive(SceneKit.Obj("Letterbox", ui.CutsceneUI.gameObject, true));
+        ui.CutsceneUI.m_content = Hidden("Letterbox", ui.CutsceneUI.gameObject);
 
         ui.DeathCauseEffect = SceneKit.Ui<DeathCauseEffect>("DeathCauseEffect", root);
-        ui.DeathCauseEffect.m_content = Inactive(SceneKit.Obj("DeathCauseContent", ui.DeathCauseEffect.gameObject, true));
+        ui.DeathCauseEffect.m_content = Hidden("DeathCauseContent", ui.DeathCauseEffect.gameObject);
         ui.DeathCauseEffect.m_texts = new[] { SceneKit.Ui<Text>("DeathCauseText", ui.DeathCauseEffect.m_content) };
 
         ui.IngameCurrencyHUD = SceneKit.Ui<IngameCurrencyHUD>("IngameCurrencyHUD", root);
@@ -80,7 +80,7 @@ public static partial class Scenes
         ui.IngameCurrencyHUD.m_animSpeed = 2f;
 
         ui.PausePage = SceneKit.Ui<PausePage>("PausePage", root);
-        ui.PausePage.m_content = Inactive(SceneKit.Obj("PauseContent", ui.PausePage.gameObject, true));
+        ui.PausePage.m_content = Hidden("PauseContent", ui.PausePage.gameObject);
         ui.PausePage.m_regularContent = new[] { SceneKit.Obj("PauseRegular", ui.PausePage.m_content, true) };
 
         ui.RacingHUD = SceneKit.Ui<RacingHUD>("RacingHUD", root);
@@ -166,7 +166,7 @@ public static partial class Scenes
         ObjectWithStates button = SceneKit.Ui<ObjectWithStates>(name, parent);
         button.gameObject.AddComponent<Button>();
         button.m_stateReadyObjects = new[] { SceneKit.Obj(name + "Ready", button.gameObject, true) };
-        button.m_stateNotReadyObjects = new[] { Inactive(SceneKit.Obj(name + "NotReady", button.gameObject, true)) };
+        button.m_stateNotReadyObjects = new[] { Hidden(name + "NotReady", button.gameObject) };
         return button;
     }
 

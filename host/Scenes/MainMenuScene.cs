@@ -20,7 +20,7 @@ public static partial class Scenes
         MainPage mainPage = BuildMainPage();
         menu.m_currencyHUD = BuildCurrencyHUD();
         BuildLevelSelection();
-        menu.m_rateThisAppPage = BuildPopup<RateThisAppPage>("RateThisAppPage", "RateThisAppContent");
+        menu.m_rateThisAppPage = Page<RateThisAppPage>("RateThisAppPage", null, false);
         SceneKit.Fill(menu.m_rateThisAppPage.gameObject);
         SceneKit.Fill(menu.gameObject);
         SceneKit.Fill(mainPage.gameObject);
@@ -182,9 +182,7 @@ public static partial class Scenes
     /// <summary>A UI object that the scene holds inactive.</summary>
     static GameObject Hidden(string name, GameObject parent)
     {
-        GameObject go = SceneKit.Obj(name, parent, true);
-        go.SetActive(false);
-        return go;
+        return Inactive(SceneKit.Obj(name, parent, true));
     }
 
     /// <summary>An Animation whose default clip is the named one (Play() with no name plays it).</summary>
@@ -193,13 +191,5 @@ public static partial class Scenes
         Animation animation = SceneKit.Obj(name, parent, true).AddComponent<Animation>();
         animation.clip = SceneKit.Clip(clip);
         return animation;
-    }
-
-    /// <summary>A popup whose content starts closed; the popup's own object stays active.</summary>
-    static T BuildPopup<T>(string name, string contentName, GameObject parent = null) where T : Popup
-    {
-        T popup = SceneKit.Ui<T>(name, parent);
-        popup.m_content = Hidden(contentName, popup.gameObject);
-        return popup;
     }
 }

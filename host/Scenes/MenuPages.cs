@@ -11,7 +11,7 @@ public static partial class Scenes
 {
     static void BuildSettingsPopup()
     {
-        SettingsPopup settings = BuildPopup<SettingsPopup>("SettingsPopup", "SettingsContent");
+        SettingsPopup settings = Page<SettingsPopup>("SettingsPopup", null, false);
         GameObject content = settings.m_content;
         settings.m_buttonsContent = SceneKit.Obj("SettingsButtons", content, true);
         settings.restorePurchasesButton = SceneKit.Obj("RestorePurchasesButton", settings.m_buttonsContent, true);
@@ -71,13 +71,13 @@ public static partial class Scenes
         store.m_storeOffline = SceneKit.Obj("StoreOffline", store.m_storeContent, true);
         store.m_dashPopup = Hidden("DashPopup", content);
 
-        PurchasingPopup purchasing = BuildPopup<PurchasingPopup>("PurchasingPopup", "PurchasingContent", content);
+        PurchasingPopup purchasing = Page<PurchasingPopup>("PurchasingPopup", content, false);
         purchasing.m_contentInProgress = SceneKit.Obj("PurchaseInProgress", purchasing.m_content, true);
         purchasing.m_contentSuccess = SceneKit.Obj("PurchaseSuccess", purchasing.m_content, true);
         purchasing.m_contentFailed = SceneKit.Obj("PurchaseFailed", purchasing.m_content, true);
         store.m_purchasingPopup = purchasing;
 
-        VideoResultPopup video = BuildPopup<VideoResultPopup>("VideoResultPopup", "VideoResultContent", content);
+        VideoResultPopup video = Page<VideoResultPopup>("VideoResultPopup", content, false);
         video.m_contentSuccess = SceneKit.Obj("VideoResultSuccess", video.m_content, true);
         video.m_textAmount = SceneKit.Ui<Text>("VideoResultAmount", video.m_contentSuccess);
         video.m_contentFailed = SceneKit.Obj("VideoResultFailed", video.m_content, true);
@@ -134,14 +134,14 @@ public static partial class Scenes
         }
         GameObject button = s_promoButtonPrefab, item = s_promoItemPrefab;
 
-        CrossPromotionPage page = BuildPopup<CrossPromotionPage>("CrossPromotionPage", "CrossPromotionPageContent");
+        CrossPromotionPage page = Page<CrossPromotionPage>("CrossPromotionPage", null, false);
         page.m_onlineContent = SceneKit.Obj("CrossPromoOnline", page.m_content, true);
         page.m_itemParent = SceneKit.Obj("CrossPromoItems", page.m_onlineContent, true).transform;
         page.m_offlineContent = SceneKit.Obj("CrossPromoOffline", page.m_content, true);
         page.m_itemPrefab = item;
         SceneKit.Fill(page.gameObject);
 
-        CrossPromotionInterstitial interstitial = BuildPopup<CrossPromotionInterstitial>("CrossPromotionInterstitial", "CrossPromotionInterstitialContent");
+        CrossPromotionInterstitial interstitial = Page<CrossPromotionInterstitial>("CrossPromotionInterstitial", null, false);
         interstitial.m_crossPromotionItem = PromoItem("CrossPromoInterstitialItem", interstitial.m_content, button);
         SceneKit.Fill(interstitial.gameObject);
     }

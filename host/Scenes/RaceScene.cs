@@ -129,11 +129,8 @@ public static partial class Scenes
     /// <summary>A box on the track: a trigger zone, or a solid thing the cars hit.</summary>
     static GameObject RaceBox(string name, Vector3 position, Vector3 size, bool trigger = true)
     {
-        GameObject go = SceneKit.Obj(name);
-        go.transform.position = position;
-        Collider col = go.AddComponent<Collider>();
-        col.size = size;
-        col.isTrigger = trigger;
+        GameObject go = Prop(name, position, trigger);
+        go.GetComponent<Collider>().size = size;
         return go;
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>
@@ -78,15 +77,7 @@ public class MenuCharacterTests
         NextCharacter();
         Assert.True(Action.m_buyAdContent.activeSelf);
 
-        Advertisement.NextResult = ShowResult.Failed;
-        try
-        {
-            GameHost.Click("CharacterActionButton", "OnPress");
-        }
-        finally
-        {
-            Advertisement.NextResult = ShowResult.Finished;
-        }
+        TestGame.WithFailedAd(() => GameHost.Click("CharacterActionButton", "OnPress"));
         Assert.False(SaveData.IsCharacterUnlocked(skipper));
         Assert.True(Action.m_buyAdContent.activeSelf);
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>
@@ -74,15 +73,7 @@ public class MenuSpinnerTests
         int prize = SpinThePrizeRing();
         SpinnerPage page = SpinnerPage.Instance;
 
-        Advertisement.NextResult = ShowResult.Failed;
-        try
-        {
-            GameHost.Click("SpinnerPage", "ActivateSpinThroughVideo");
-        }
-        finally
-        {
-            Advertisement.NextResult = ShowResult.Finished;
-        }
+        TestGame.WithFailedAd(() => GameHost.Click("SpinnerPage", "ActivateSpinThroughVideo"));
         Assert.True(page.m_adFailedPopup.activeSelf);
         GameHost.Click("SpinnerPage", "CloseAdResult");
         Assert.False(page.m_adFailedPopup.activeSelf);

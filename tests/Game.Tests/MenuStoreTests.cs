@@ -1,4 +1,3 @@
-using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -48,15 +47,7 @@ public class MenuStoreTests
         GameHost.Wait(0.6f);
         Assert.False(result.m_content.activeSelf);
 
-        Advertisement.NextResult = ShowResult.Failed;
-        try
-        {
-            GameHost.Click("InAppPurchasePage", "ShowAdToGetSC");
-        }
-        finally
-        {
-            Advertisement.NextResult = ShowResult.Finished;
-        }
+        TestGame.WithFailedAd(() => GameHost.Click("InAppPurchasePage", "ShowAdToGetSC"));
         Assert.True(result.m_contentFailed.activeInHierarchy);
         Assert.False(result.m_contentSuccess.activeSelf);
         Assert.Equal(250, ResourceManager.CurrentSCAmount);

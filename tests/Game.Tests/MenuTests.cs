@@ -241,16 +241,16 @@ public class MenuTests
         PlayerPrefs.SetInt("LevelPlayCount", Constants.ShowRateAppAfterLevelPlays - 1);
         SceneController.LoadMainMenu();
         GameHost.Wait(1.5f);
-        Assert.False(GameHost.Find("RateThisAppContent").activeSelf);
+        Assert.False(GameHost.Find("RateThisAppPageContent").activeSelf);
 
         SaveData.SaveLevelPlayCount();
         SceneController.LoadMainMenu();
         GameHost.Wait(1.5f);
-        Assert.True(GameHost.Find("RateThisAppContent").activeSelf);
+        Assert.True(GameHost.Find("RateThisAppPageContent").activeSelf);
 
         SceneController.LoadMainMenu();
         GameHost.Wait(1.5f);
-        Assert.False(GameHost.Find("RateThisAppContent").activeSelf);
+        Assert.False(GameHost.Find("RateThisAppPageContent").activeSelf);
     }
 
     [Fact]

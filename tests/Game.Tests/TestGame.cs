@@ -34,6 +34,20 @@ public static class TestGame
         GameHost.Start();
     }
 
+    /// <summary>Runs the action with the ad stand-in reporting a failed ad.</summary>
+    public static void WithFailedAd(Action action)
+    {
+        Advertisement.NextResult = ShowResult.Failed;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Advertisement.NextResult = ShowResult.Finished;
+        }
+    }
+
     public static bool Logged(string text)
     {
         lock (Log) return Log.Exists(l => l.Contains(text));
