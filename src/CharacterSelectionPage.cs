@@ -73,7 +73,8 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
 
         Initialize();
 
-        UpdateArrows();
+        // Sets the action button for the character in view, so it works before the first release.
+        ChangePage();
 
         m_camera.enabled = true;
 

@@ -61,6 +61,8 @@ public class SceneController : MonoBehaviour
         ResetTimeScale();
         // Clears every saved preference, not just progress keys, before reloading the Init scene.
         PlayerPrefs.DeleteAll();
+        // A fresh save has no level just played, so the menu plays no unlock.
+        GameManager.CurrentLevel = null;
         SceneManager.LoadScene(InitSceneName);
     }
 }

@@ -12,7 +12,7 @@ public class MenuCharacterTests
         get { return CharacterSelectionPage.Instance.m_actionButton; }
     }
 
-    /// <summary>Opens the page; a tap's release then sets the action for the character in view.</summary>
+    /// <summary>Opens the page, then a tap, whose release sets the action for the character in view again.</summary>
     static void OpenPage()
     {
         GameHost.Click("CharacterSelectionPage", "Open");
@@ -65,6 +65,15 @@ public class MenuCharacterTests
         Assert.Equal(1, SaveData.GetCurrentCharacterIndex());
         Assert.Same(hopper.Character, CharacterLibrary.CurrentCharacter);
         Assert.Equal("Hopper(Clone)", GameHost.Find("CharacterNode").transform.GetChild(0).name);
+
+        // On the next launch the button works straight after opening, on the character in use.
+        GameHost.Start();
+        GameHost.Click("CharacterSelectionPage", "Open");
+        GameHost.Wait(0.1f);
+        Assert.True(Action.m_useContent.activeSelf);
+        GameHost.Click("CharacterActionButton", "OnPress");
+        Assert.False(CharacterSelectionPage.Instance.m_content.activeSelf);
+        Assert.Equal(1, SaveData.GetCurrentCharacterIndex());
     }
 
     [Fact]

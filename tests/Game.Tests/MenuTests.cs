@@ -222,6 +222,12 @@ public class MenuTests
         ResourceManager.DeductSC(200);
         SaveData.SaveEpisodeLocked(EpisodeDefinitions.GetStoryEpisodeDefinition(StoryEpisodeID.KitchenII), false);
         SaveData.SetMusicMuted(true);
+        // A level just finished: the next level is unlocked and the menu would play its unlock.
+        LevelPlay.Start("Ep001Level001");
+        GameHost.Touch("Player", "Goal");
+        GameHost.Wait(1f);
+        GameHost.Click("IngameUIManager", "LoadNextLevel");
+        LevelPlay.WaitFor(() => Engine.ActiveSceneName == "MainMenu", 5f);
 
         GameHost.Click("DebugFunctions", "DeleteProgress");
         Assert.Equal(SceneController.InitSceneName, Engine.ActiveSceneName);
@@ -232,6 +238,10 @@ public class MenuTests
         Assert.True(SaveData.GetEpisodeSaveData(EpisodeDefinitions.GetStoryEpisodeDefinition(StoryEpisodeID.KitchenII)).Locked);
         Assert.False(SaveData.IsMusicMuted());
         Assert.True(Page(StoryEpisodeID.KitchenII).m_unlockableContent.activeSelf);
+        LevelButton next = TestGame.Get<LevelButton>("LevelButton_Ep001Level002");
+        GameHost.Wait(2f);
+        Assert.True(next.m_contentLocked.activeSelf);
+        Assert.False(next.m_contentUnlocked.activeSelf);
     }
 
     [Fact]
