@@ -1,4 +1,5 @@
-// Stands in for Unity IAP's store (UnityPurchasing, listener, controller, extensions): every purchase answers unpaid and restore finds nothing.
+// Stands in for Unity IAP's store (UnityPurchasing, listener, controller, extensions): every purchase answers unpaid and a restore
+// completes with nothing restored, each half a second later, on a frame, as a store answers.
 using System;
 
 namespace UnityEngine.Purchasing
@@ -50,6 +51,8 @@ namespace UnityEngine.Purchasing
     {
         private static IStoreListener m_listener;
         private static StoreController m_controller;
+        // How long the store takes to answer a purchase or a restore, in unscaled seconds.
+        private const float AnswerDelay = 0.5f;
 
         /// <summary>
         /// Initialises at once with the configured products.
@@ -102,7 +105,7 @@ namespace UnityEngine.Purchasing
             public void InitiatePurchase(Product product)
             {
                 Debug.Log("Purchase started: " + product.definition.id + " (answered unpaid)");
-                m_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                Engine.Answer(AnswerDelay, () => m_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
             }
         }
 
@@ -116,10 +119,14 @@ namespace UnityEngine.Purchasing
 
         private class AppleExtensions : IAppleExtensions
         {
+            /// <summary>
+            /// Nothing was ever paid, so the restore completes with nothing restored, which a store
+            /// reports as success.
+            /// </summary>
             public void RestoreTransactions(Action<bool> callback)
             {
                 Debug.Log("Restore transactions: nothing to restore");
-                callback(false);
+                Engine.Answer(AnswerDelay, () => callback(true));
             }
         }
     }

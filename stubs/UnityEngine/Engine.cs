@@ -21,6 +21,8 @@ namespace UnityEngine
         static readonly List<Component> s_components = new List<Component>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
+        // Outside services' answers (a store's), each with the unscaled time it is due.
+        static readonly List<KeyValuePair<float, Action>> s_answers = new List<KeyValuePair<float, Action>>();
         static List<GameObject> s_building;
         static string s_pendingScene;
         static string s_activeScene = "";
@@ -86,6 +88,10 @@ namespace UnityEngine
                 }
             }
 
+            List<KeyValuePair<float, Action>> due = s_answers.FindAll(a => a.Key <= Time.unscaledTime);
+            s_answers.RemoveAll(a => a.Key <= Time.unscaledTime);
+            foreach (KeyValuePair<float, Action> answer in due) answer.Value();
+
             Broadcast(snapshot, "Update");
             ResumeCoroutines(false);
             Broadcast(snapshot, "LateUpdate");
@@ -114,6 +120,15 @@ namespace UnityEngine
             s_components.RemoveAll(c => c.m_destroyed);
             s_objects.RemoveAll(go => go.m_destroyed);
             s_coroutines.RemoveAll(co => co.m_done);
+        }
+
+        /// <summary>
+        /// An outside service's answer: runs in the first frame that is the given unscaled seconds
+        /// from now, before Update, as the engine hands on a store's callbacks.
+        /// </summary>
+        internal static void Answer(float seconds, Action action)
+        {
+            s_answers.Add(new KeyValuePair<float, Action>(Time.unscaledTime + seconds, action));
         }
 
         // ---------------------------------------------------------------- objects and lifecycle
@@ -450,6 +465,7 @@ namespace UnityEngine
             s_components.Clear();
             s_coroutines.Clear();
             s_destroyQueue.Clear();
+            s_answers.Clear();
             s_pendingScene = null;
             s_activeScene = "";
             Time.Reset();

@@ -17,10 +17,19 @@ public class MenuStoreTests
         Assert.True(store.m_storeOnline.activeInHierarchy);
         Assert.False(store.m_storeOffline.activeSelf);
 
+        // A store button runs both; in either order the store's later answer reaches the popup.
         GameHost.Click("InAppPurchasePage", "InitializePurchase");
         Assert.True(store.m_purchasingPopup.m_contentInProgress.activeInHierarchy);
-        IAPManager.Instance.BuyProductID(IAPManager.GetIAPDefinition(IAPDefinitions.IAP_ID.SCPack01));
-        GameHost.Frames(1);
+        GameHost.Click("IAPManager", "BuyProductID", "SCPack01");
+        Assert.True(store.m_purchasingPopup.m_contentInProgress.activeInHierarchy);
+        GameHost.Wait(0.6f);
+        Assert.True(store.m_purchasingPopup.m_contentFailed.activeInHierarchy);
+        Assert.False(store.m_purchasingPopup.m_contentInProgress.activeSelf);
+
+        GameHost.Click("IAPManager", "BuyProductID", "SCPack01");
+        GameHost.Click("InAppPurchasePage", "InitializePurchase");
+        Assert.True(store.m_purchasingPopup.m_contentInProgress.activeInHierarchy);
+        GameHost.Wait(0.6f);
         Assert.True(store.m_purchasingPopup.m_contentFailed.activeInHierarchy);
         Assert.False(store.m_purchasingPopup.m_contentInProgress.activeSelf);
         Assert.Equal(200, ResourceManager.CurrentSCAmount);

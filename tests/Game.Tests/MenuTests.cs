@@ -191,11 +191,17 @@ public class MenuTests
 
         GameHost.Click("SettingsPopup", "Open");
         Assert.True(settings.m_content.activeSelf);
+        // Nothing was bought, so the restore succeeds with nothing restored, after the store's answer.
         GameHost.Click("SettingsPopup", "RestorePurchases");
-        Assert.True(settings.m_restoreFailedContent.activeSelf);
+        Assert.True(settings.m_restoringContent.activeSelf);
+        Assert.False(settings.m_restoreSuccessContent.activeSelf);
         Assert.False(settings.m_buttonsContent.activeSelf);
-        GameHost.Wait(2.1f);
+        GameHost.Wait(0.6f);
+        Assert.True(settings.m_restoreSuccessContent.activeSelf);
+        Assert.False(settings.m_restoringContent.activeSelf);
         Assert.False(settings.m_restoreFailedContent.activeSelf);
+        GameHost.Wait(2f);
+        Assert.False(settings.m_restoreSuccessContent.activeSelf);
         Assert.True(settings.m_buttonsContent.activeSelf);
         GameHost.Click("SettingsPopup", "Close");
         GameHost.Wait(0.6f);
