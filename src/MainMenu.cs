@@ -19,6 +19,7 @@ public class MainMenu : SingletonBehaviour<MainMenu>
     public MainMenuCurrencyHUD m_currencyHUD;
     public RateThisAppPage m_rateThisAppPage;
     public ParticleSystem m_scParticle;
+    public ALVORIA.CrossPromotion.CrossPromotionInterstitial m_crossPromotionInterstitial;
 
     /// <summary>
     /// Full-screen invisible panel on top of the menu canvas; while active it catches every tap and
@@ -54,6 +55,10 @@ public class MainMenu : SingletonBehaviour<MainMenu>
         m_currencyHUD.Show();
 
         CheckRateThisApp();
+
+        // The promo server's entry for this game says whether the menu opens the interstitial.
+        if (ALVORIA.CrossPromotion.CrossPromotion.InterstitialEnabled)
+            m_crossPromotionInterstitial.Open();
     }
 
     /// <summary>

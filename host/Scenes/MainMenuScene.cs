@@ -31,7 +31,7 @@ public static partial class Scenes
         BuildStore();
         BuildSpinnerPage();
         BuildRacingMenu();
-        BuildCrossPromotionViews();
+        menu.m_crossPromotionInterstitial = BuildCrossPromotionViews();
 
         SceneKit.Obj("DebugFunctions").AddComponent<DebugFunctions>();
     }

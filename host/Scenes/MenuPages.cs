@@ -119,7 +119,7 @@ public static partial class Scenes
     static GameObject s_promoButtonPrefab, s_promoItemPrefab;
 
     /// <summary>The promo list page and the interstitial, with the item and link-button prefabs they copy.</summary>
-    static void BuildCrossPromotionViews()
+    static CrossPromotionInterstitial BuildCrossPromotionViews()
     {
         if (s_promoButtonPrefab == null)
         {
@@ -144,6 +144,7 @@ public static partial class Scenes
         CrossPromotionInterstitial interstitial = Page<CrossPromotionInterstitial>("CrossPromotionInterstitial", null, false);
         interstitial.m_crossPromotionItem = PromoItem("CrossPromoInterstitialItem", interstitial.m_content, button);
         SceneKit.Fill(interstitial.gameObject);
+        return interstitial;
     }
 
     static CrossPromotionItem PromoItem(string name, GameObject parent, GameObject buttonPrefab)

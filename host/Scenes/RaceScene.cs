@@ -35,6 +35,8 @@ public static partial class Scenes
 
         BuildLevelManagers();
         IngameUIManager ui = BuildIngameUI();
+        // The score page's button for this race's own board.
+        SceneKit.Ui<SocialButton>("SocialButton_Leaderboard", ui.GameOverPage.m_racingPage.m_buttons).m_type = SocialButton.Type.SpecificLeaderboard;
         BuildLevelCamera();
         // PlayerCar.Initialize parents the player to the car where it stands: in the seat.
         BuildPlayer().transform.position = car.transform.position + new Vector3(0f, 0.5f, 0f);

@@ -118,7 +118,6 @@ namespace UnityEngine
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
         LinuxEditor = 16
     }
 
@@ -139,8 +138,11 @@ namespace UnityEngine
 
         static string s_persistentDataPath;
 
-        /// <summary>This machine: a player, not the editor, so no editor shortcut runs.</summary>
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        /// <summary>
+        /// The phone the game is made for, whose store links and board ids it holds; a player, not
+        /// the editor, so no editor shortcut runs.
+        /// </summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         /// <summary>The setting GAME_DATA_DIR, else a folder beside the program.</summary>
         public static string persistentDataPath

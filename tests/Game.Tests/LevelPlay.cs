@@ -41,12 +41,18 @@ public static class LevelPlay
     /// </summary>
     public static void WaitForPromoData()
     {
-        for (int i = 0; i < 500 && !ALVORIA.CrossPromotion.CrossPromotion.IsInitialized; i++)
+        WaitForDownload(() => ALVORIA.CrossPromotion.CrossPromotion.IsInitialized);
+    }
+
+    /// <summary>Frames paced in real time, up to 500, until a download's condition holds.</summary>
+    public static void WaitForDownload(Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++)
         {
             System.Threading.Thread.Sleep(10);
             GameHost.Frames(1);
         }
-        Assert.True(ALVORIA.CrossPromotion.CrossPromotion.IsInitialized, "no promo data");
+        Assert.True(condition(), "not downloaded");
     }
 
     public static void StartTap()

@@ -8,21 +8,18 @@ using Xunit;
 public class MenuSocialTests
 {
     [Fact]
-    public void TheInterstitialShowsALoadedPromoItemAndItsButtonOpensTheLink()
+    public void TheInterstitialOpensOnTheNextMenuVisitAndThePageListsTheOtherItemsWithTheirLinks()
     {
         TestGame.Start();
-        // The promo data comes over real HTTP: the frames wait in real time too, few enough to stay
-        // inside the load's 10 s time-out.
-        for (int i = 0; i < 300 && !CrossPromotion.IsInitialized; i++)
-        {
-            GameHost.Frames(1);
-            System.Threading.Thread.Sleep(50);
-        }
-        Assert.True(CrossPromotion.IsInitialized);
+        LevelPlay.WaitForPromoData();
         UnityEngine.Random.InitState(1);
 
-        GameHost.Click("CrossPromotionInterstitial", "Open");
-        CrossPromotionItem item = TestGame.Get<CrossPromotionInterstitial>("CrossPromotionInterstitial").m_crossPromotionItem;
+        // The game's own entry enables the interstitial: the next menu visit opens it by itself.
+        SceneController.LoadMainMenu();
+        GameHost.Wait(1.5f);
+        CrossPromotionInterstitial interstitial = TestGame.Get<CrossPromotionInterstitial>("CrossPromotionInterstitial");
+        Assert.True(interstitial.m_content.activeSelf);
+        CrossPromotionItem item = interstitial.m_crossPromotionItem;
         ItemData shown = System.Array.Find(CrossPromotion.Data.ItemData, d => d.Title == item.m_title.text);
         Assert.NotNull(shown);
         Assert.NotEqual("this-game", shown.ID);
@@ -32,9 +29,17 @@ public class MenuSocialTests
         GameHost.Click(buttons[0].name, "OnClick");
         Assert.True(TestGame.Logged("OpenURL: " + CrossPromotion.GetLinkData(shown.Buttons[0], shown)[1]));
 
+        // On the phone the page lists the items flagged for Android but the game's own, and a
+        // download opens the item's Android link.
         GameHost.Click("CrossPromotionPage", "Open");
         Assert.True(GameHost.Find("CrossPromoOnline").activeInHierarchy);
         Assert.False(GameHost.Find("CrossPromoOffline").activeSelf);
+        Transform listed = GameHost.Find("CrossPromoItems").transform;
+        Assert.Equal(2, listed.childCount);
+        Assert.Equal("Promo Game ACrossPromo", listed.GetChild(0).name);
+        Assert.Equal("Promo Page BCrossPromo", listed.GetChild(1).name);
+        listed.GetChild(0).GetComponent<CrossPromotionItem>().m_buttonContainer.GetComponentInChildren<CrossPromotionButton>().OnClick();
+        Assert.True(TestGame.Logged("OpenURL: https://store.example/android/promo-game-a"));
     }
 
     [Fact]

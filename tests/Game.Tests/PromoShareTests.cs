@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using ALVORIA.CrossPromotion;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -42,11 +43,29 @@ public class PromoShareTests
     }
 
     [Fact]
+    public void AServedImageLoadsIntoAnImageAndAMissingOneLeavesItsSpriteHidden()
+    {
+        TestGame.Start();
+        Image image = GameHost.Find("MainMenu").AddComponent<Image>();
+        MainMenu.Instance.StartCoroutine(GetWWWTexture.Do("https://crosspromo.example/crosspromotion/images/promo_game_a.png", image));
+        LevelPlay.WaitForDownload(() => image.enabled);
+        Sprite loaded = image.sprite;
+        Assert.Equal(128f, loaded.rect.width);
+        Assert.Equal(64f, loaded.rect.height);
+
+        MainMenu.Instance.StartCoroutine(GetWWWTexture.Do("https://crosspromo.example/crosspromotion/images/missing.png", image));
+        LevelPlay.WaitForDownload(() => TestGame.Logged("404"));
+        Assert.False(image.enabled);
+        Assert.Same(loaded, image.sprite);
+    }
+
+    [Fact]
     public void WithoutThePromoServerTheViewsStayOfflineAndTheLoadGivesUp()
     {
         string host = Environment.GetEnvironmentVariable("CROSSPROMO_HOST");
         // A fresh process, as far as the promo data goes, with nothing listening at its address.
         typeof(CrossPromotion).GetField("m_dataLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        CrossPromotion.InterstitialEnabled = false;
         Environment.SetEnvironmentVariable("CROSSPROMO_HOST", "127.0.0.2:9");
         try
         {
@@ -54,6 +73,10 @@ public class PromoShareTests
             GameHost.Wait(11f);
             Assert.False(CrossPromotion.IsInitialized);
             Assert.Equal(5, CrossPromotion.AdInterval);
+            // With no data the next menu visit opens no interstitial.
+            SceneController.LoadMainMenu();
+            GameHost.Wait(1.5f);
+            Assert.False(GameHost.Find("CrossPromotionInterstitialContent").activeSelf);
 
             GameHost.Click("CrossPromotionPage", "Open");
             Assert.True(GameHost.Find("CrossPromoOffline").activeInHierarchy);

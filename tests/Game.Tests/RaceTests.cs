@@ -121,6 +121,8 @@ public class RaceTests
         float bestTime = best.BestTime;
         Assert.Equal(13250, Social.ReportedScores[Board]);
         Assert.True(TestGame.Logged("Reported leaderboard: " + Board));
+        GameHost.Click("SocialButton_Leaderboard", "onClick");
+        Assert.True(TestGame.Logged("PlayGames: leaderboard UI shown for " + Board));
 
         // The restarted race shows the bests before it starts; 70 s on, time points start to go.
         GameHost.Click("IngameUIManager", "Restart");
