@@ -9,11 +9,11 @@ public class AudioClipDataList
     public AudioClipData[] Sets;
 
     /// <summary>
-    /// Returns null if any set has no clip; otherwise every set is equally likely.
+    /// Returns null if there is no set or any set has no clip; otherwise every set is equally likely.
     /// </summary>
     public AudioClipData GetRandomClipSet()
     {
-        if (!IsDataValid())
+        if (Sets.Length == 0 || !IsDataValid())
         {
             return null;
         }

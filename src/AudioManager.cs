@@ -242,7 +242,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
     bool IsAudioDataValid(AudioClipData data)
     {
-        if (data.Clip == null)
+        if (data == null || data.Clip == null)
         {
             Debug.LogError("AudioClipData is null!");
             return false;

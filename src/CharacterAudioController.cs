@@ -29,7 +29,7 @@ public class CharacterAudioController : MonoBehaviour
 
 	public void PlayBump()
 	{
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Steps.GetRandomClipSet(), false);
+        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Bumps.GetRandomClipSet(), false);
 	}
 
 	/// <summary>

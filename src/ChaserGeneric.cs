@@ -152,7 +152,6 @@ public class ChaserGeneric : MonoBehaviour
         }
 
         chaserAudioSource.Stop();
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(explosionAudioClip, this.gameObject.transform.position, false);
         SingletonBehaviour<MissionManager>.Instance.ReportProgress(new MissionDefinition(MissionType.Defeat, m_missionDefeatType, 0, 1f), 1);
     }
 

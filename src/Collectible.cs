@@ -43,8 +43,7 @@ public class Collectible : MonoBehaviour
 
         if(m_missionStarParent == null)
             m_missionStarParent = transform.parent;
-        else
-            m_missionStar.transform.parent = m_missionStarParent;
+        m_missionStar.transform.parent = m_missionStarParent;
     }
 
     void OnTriggerEnter(Collider col)

@@ -26,6 +26,7 @@ public class FindableObject : MonoBehaviour
             return;
         }
         m_activated = true;
+        m_collectAnimation.Play();
         StartCoroutine(Wait());
     }
 

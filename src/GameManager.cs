@@ -101,7 +101,8 @@ public class GameManager : SingletonBehaviour<GameManager> {
 	void Update() {
 		UpdateTimer();
 
-		if(Input.GetKeyDown(KeyCode.Y)) OnLevelCompleted();
+		// A developer's key, left out of release builds.
+		if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Y)) OnLevelCompleted();
 	}
 
 	void UpdateTimer() {

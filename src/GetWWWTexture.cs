@@ -26,5 +26,6 @@ public class GetWWWTexture
             target.sprite = Sprite.Create(myTexture, new Rect(0, 0, myTexture.width, myTexture.height), new Vector2(0.5f, 0.5f));
             target.enabled = true;
         }
+        www.Dispose();
     }
 }

@@ -40,6 +40,8 @@ public class HeyPlayRewardUI : SingletonBehaviour<HeyPlayRewardUI>
         // Collect does nothing unless Open has run.
         if (!m_isOpen)
             return;
+        // Closed at once, so a second tap during the disappear clip pays nothing.
+        m_isOpen = false;
 
         ResourceManager.AddSC(m_sugarAmount);
 

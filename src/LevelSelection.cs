@@ -54,7 +54,7 @@ public class LevelSelection : MonoBehaviour
         bool inSameEpisode = IsLevelInSameEpisodeAsCurrentLevel(lvlBtn);
         // When the next level is in a different episode, the view moves one screen forward after
         // 0.5s and refreshes the arrows at 0.75s, once the move has settled.
-        if (!inSameEpisode)
+        if (lvlBtn != null && !inSameEpisode)
         {
             StartCoroutine(CoroutineExtensions.DelayAction(() => ScrollSnap.NextScreen(), 0.5f));
             StartCoroutine(CoroutineExtensions.DelayAction(() => UpdateArrows(), 0.75f));

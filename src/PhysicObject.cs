@@ -86,10 +86,7 @@ public class PhysicObject : MonoBehaviour
 		{
 			m_missionStarParent = transform.parent;
 		}
-		else
-		{
-			m_missionStar.transform.parent = m_missionStarParent;
-		}
+		m_missionStar.transform.parent = m_missionStarParent;
 	}
 
 	/// <summary>

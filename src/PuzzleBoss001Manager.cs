@@ -88,7 +88,8 @@ public class PuzzleBoss001Manager : MonoBehaviour
 	{
 		SetRopePoints();
 
-		if (Input.GetKeyDown(KeyCode.Z))
+		// A developer's key, left out of release builds.
+		if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Z))
 		{
 			m_bossAI.gameObject.SetActive(true);
 			StartCoroutine(BossReset());

@@ -55,7 +55,8 @@ public class PuzzleBoss004Manager : MonoBehaviour
 		m_bossCar.UpdateWheels(m_speed);
 		m_bossCar.EngineAudio(m_speed);
 
-		if (Input.GetKeyDown(KeyCode.Y))
+		// A developer's key, left out of release builds.
+		if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Y))
 		{
 			OnDeath();
 		}

@@ -65,15 +65,26 @@ public class RevivePage : Popup
         m_timerSequence = StartCoroutine(TimerSequence());
         AudioManager.Instance.PlaySFX(m_audioOnAppear);
         m_tickTockSource = AudioManager.Instance.PlaySFX(m_tickTockAudio, true);
+        // Each opening sets both ways, as an earlier one may have turned a button off.
         if (!ResourceManager.HasEnoughSC(m_revivePrice))
         {
             m_scButton.SetReadiness(false);
             m_scButton.GetComponent<Button>().interactable = false;
         }
+        else
+        {
+            m_scButton.SetReadiness(true);
+            m_scButton.GetComponent<Button>().interactable = true;
+        }
         if (!AdManager.IsPlacementReady(AdManager.AdPlacement.Revive))
         {
             m_adButton.SetReadiness(false);
             m_adButton.GetComponent<Button>().interactable = false;
+        }
+        else
+        {
+            m_adButton.SetReadiness(true);
+            m_adButton.GetComponent<Button>().interactable = true;
         }
         // Clears the guard so that each opening accepts exactly one button press.
         m_buttonPressed = false;
@@ -143,7 +154,8 @@ public class RevivePage : Popup
         float time = 0;
         while (time <= 1)
         {
-            if (Input.GetKeyDown(KeyCode.S))
+            // A developer's key, left out of release builds.
+            if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.S))
             {
                 Close();
                 yield break;

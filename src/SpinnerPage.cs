@@ -222,7 +222,8 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
                 m_buttonCollect.gameObject.SetActive (false);
 
                 // Notification.
-                m_openSpinnerButton.SetNotificationEnabled (false);
+                if (m_openSpinnerButton != null)
+                    m_openSpinnerButton.SetNotificationEnabled (false);
 
                 // Timer.
                 m_spinTimer.ResetTimer ();

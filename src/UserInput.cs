@@ -102,12 +102,13 @@ public class UserInput : SingletonBehaviour<UserInput>
             }
         }
 
-        if (Input.GetMouseButtonUp(0))
+        // A release counts only for a press that sent OnDown, not one that began over UI.
+        if (Input.GetMouseButtonUp(0) && m_wasDown)
         {
             if (OnForcedUp != null)
                 OnForcedUp();
 
-            // OnForcedUp fires on every release; OnUp fires only when no delayed press happened.
+            // OnForcedUp fires on every such release; OnUp only when no delayed press happened.
             if (OnUp != null && !m_wasDelayedDown)
                 OnUp();
 

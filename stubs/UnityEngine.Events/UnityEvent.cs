@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Events (UnityEvent, UnityAction): listeners added in code, called in order.
+// Stands in for UnityEngine.Events (UnityEvent, UnityAction): listeners added and removed in code, called in order.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +21,11 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             m_calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            m_calls.Remove(call);
         }
 
         public void Invoke()

@@ -37,6 +37,13 @@ namespace UnityEngine.Networking
             get { return m_downloadHandler; }
         }
 
+        /// <summary>
+        /// Nothing native to release here; the download's bytes go with the object.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         private class DownloadOperation : AsyncOperation
         {
             private HttpDownload m_download;

@@ -50,5 +50,12 @@ namespace UnityEngine
         {
             get { return m_download.Error; }
         }
+
+        /// <summary>
+        /// Nothing native to release here; the download's bytes go with the object.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 }

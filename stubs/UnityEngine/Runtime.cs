@@ -185,6 +185,8 @@ namespace UnityEngine
         public static void LogError(object message) { Application.Log("Error: " + Text(message), LogType.Error); }
         public static void LogException(Exception exception) { Application.Log("Exception: " + exception, LogType.Exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
+        // The phone's build is a release build.
+        public static bool isDebugBuild { get { return false; } }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
     }

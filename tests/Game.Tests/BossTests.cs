@@ -31,6 +31,14 @@ public class BossTests
         GameHost.Touch("Player", "Goal");
         Assert.Equal(GameState.Ingame, GameManager.Instance.GameState);
 
+        // A developer's key hits nothing in the phone's build.
+        for (int press = 1; press <= 3; press++)
+        {
+            GameHost.Key(KeyCode.Z);
+            GameHost.Wait(2.5f);
+        }
+        Assert.False(BossDefeated);
+
         for (int hit = 1; hit <= 3; hit++)
         {
             Assert.False(BossDefeated);
@@ -121,6 +129,12 @@ public class BossTests
     {
         TestGame.Start();
         LevelPlay.Start("Boss004");
+
+        // Developer's keys neither kill the boss nor end the level in the phone's build.
+        GameHost.Key(KeyCode.Y);
+        GameHost.Wait(0.1f);
+        Assert.True(LevelPlay.Active("BossCar"));
+        Assert.Equal(GameState.Ingame, GameManager.Instance.GameState);
 
         for (int hit = 1; hit <= 3; hit++)
         {

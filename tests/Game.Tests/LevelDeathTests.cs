@@ -60,13 +60,15 @@ public class LevelDeathTests
 
         for (int death = 1; death <= 3; death++)
         {
+            // Coins for the third: the button that earlier openings turned off is on again.
+            if (death == 3) ResourceManager.AddSC(100);
             DieBy("Hazard");
             Assert.True(LevelPlay.Active("RevivePageContent"));
-            Assert.False(TestGame.Get<Button>("ReviveCoinButton").interactable);
-            Assert.False(LevelPlay.Active("ReviveCoinButtonReady"));
+            Assert.Equal(death == 3, TestGame.Get<Button>("ReviveCoinButton").interactable);
+            Assert.Equal(death == 3, LevelPlay.Active("ReviveCoinButtonReady"));
             GameHost.Click("RevivePage", "ReviveWithAd");
             Assert.Equal(GameState.WaitingForStart, GameManager.Instance.GameState);
-            Assert.Equal(5, ResourceManager.CurrentSCAmount);
+            Assert.Equal(death == 3 ? 105 : 5, ResourceManager.CurrentSCAmount);
             LevelPlay.StartTap();
         }
 

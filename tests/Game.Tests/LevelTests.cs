@@ -132,8 +132,14 @@ public class LevelTests
         GameHost.Touch("Player", "Goal");
         Assert.True(LevelPlay.Active("CrossPromoSquareContent"));
         Assert.False(LevelPlay.Active("RewardedAdButton"));
+        // Hidden and shown again, as the race end does, it opens anew and one click opens one link.
+        GameObject square = GameHost.Find("CrossPromoSquare");
+        square.SetActive(false);
+        square.SetActive(true);
+        square.GetComponent<ALVORIA.CrossPromotion.CrossPromotionDisplay>().Open();
+        Assert.True(LevelPlay.Active("CrossPromoSquareContent"));
         GameHost.Click("CrossPromoSquare", "onClick");
-        Assert.True(TestGame.Logged("OpenURL: https://store.example/android/promo-game-a"));
+        Assert.Single(TestGame.Log.FindAll(l => l == "OpenURL: https://store.example/android/promo-game-a"));
 
         // The next with the rewarded button instead, which pays 150 coins.
         GameHost.Click("IngameUIManager", "Restart");
@@ -169,5 +175,12 @@ public class LevelTests
         Assert.True(audio.m_musicSourcePrimary.mute);
         Assert.False(audio.m_ambientSourcePrimary.mute);
         Assert.False(audio.m_sfxSourceFlat.mute);
+
+        // A character with its step list left empty still steps.
+        LevelPlay.WaitForStartTap("Ep001Level001");
+        LevelPlay.StartTap();
+        PlayerCharacter.Instance.GetComponentInChildren<CharacterAudioController>().AudioSet.Steps.Sets = new AudioClipData[0];
+        LevelPlay.Step();
+        Assert.Equal(0.5f, LevelPlay.PlayerPosition.z, 3);
     }
 }

@@ -40,6 +40,18 @@ public class MenuSocialTests
         Assert.Equal("Promo Page BCrossPromo", listed.GetChild(1).name);
         listed.GetChild(0).GetComponent<CrossPromotionItem>().m_buttonContainer.GetComponentInChildren<CrossPromotionButton>().OnClick();
         Assert.True(TestGame.Logged("OpenURL: https://store.example/android/promo-game-a"));
+
+        // Picks are weighted by Priority: the first item at 0 is never picked.
+        ItemData first = System.Array.Find(CrossPromotion.Data.ItemData, d => d.ID == "promo-game-a");
+        first.Priority = "0";
+        try
+        {
+            for (int i = 0; i < 20; i++) Assert.NotSame(first, CrossPromotion.GetRandomPromoItem());
+        }
+        finally
+        {
+            first.Priority = "3";
+        }
     }
 
     [Fact]

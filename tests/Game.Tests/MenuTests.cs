@@ -285,6 +285,9 @@ public class MenuTests
         GameHost.Click("HeyPlayRewardUI", "Collect");
         Assert.Equal(320, ResourceManager.CurrentSCAmount);
         Assert.True(MainMenu.Instance.m_scParticle.isPlaying);
+        // A second tap while it leaves pays nothing.
+        GameHost.Click("HeyPlayRewardUI", "Collect");
+        Assert.Equal(320, ResourceManager.CurrentSCAmount);
         GameHost.Wait(0.6f);
         Assert.False(reward.m_content.activeSelf);
 

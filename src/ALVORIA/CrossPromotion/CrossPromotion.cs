@@ -106,6 +106,7 @@ namespace ALVORIA.CrossPromotion
                     Debug.Log("Couldn't load cross promotion data, stopping.");
                 yield break;
             }
+            dataLoad.Dispose();
             
             if (m_debugEnabled)
                 Debug.Log("Downloaded Json data for cross promotion.");
@@ -118,10 +119,15 @@ namespace ALVORIA.CrossPromotion
                 WWW imageLoad = new WWW(ItemData.ImagePath);
                 yield return imageLoad;
 
-                Texture2D tex = imageLoad.texture;
-                // The pivot is at the bottom-left corner.
-                ItemData.Sprite = Sprite.Create(tex,
-                    new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+                // A failed download leaves the item without a sprite, not with the error texture.
+                if (string.IsNullOrEmpty(imageLoad.error))
+                {
+                    Texture2D tex = imageLoad.texture;
+                    // The pivot is at the bottom-left corner.
+                    ItemData.Sprite = Sprite.Create(tex,
+                        new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+                }
+                imageLoad.Dispose();
             }
 
             bool idMatch = false;
@@ -167,14 +173,13 @@ namespace ALVORIA.CrossPromotion
                     Debug.Log("Cross promo SquareInterval set to online value: " + SquareInterval);
             }
             
-            // The callback runs before m_dataLoaded is set, so handlers still see IsInitialized as
-            // false.
+            // Set before the callback, so handlers see IsInitialized as true.
+            m_dataLoaded = true;
+
             if (OnInitialized != null)
             {
                 OnInitialized();
             }
-
-            m_dataLoaded = true;
 
             // Stops the timeout so it cannot stop a load that has already finished.
             if (m_timeOutRoutine != null)
@@ -268,7 +273,7 @@ namespace ALVORIA.CrossPromotion
             foreach (var item in possibleItems)
             {
                 temp += System.Convert.ToInt32(item.Priority);
-                if (randomValue <= temp)
+                if (randomValue < temp)
                 {
                     return item;
                 }

@@ -24,10 +24,13 @@ public class CrossPromotionDisplay : MonoBehaviour {
         m_content.SetActive(false);
         m_button = GetComponent<Button>();
         m_button.interactable = false;
+        m_button.onClick.RemoveListener(OnClick);
         m_button.onClick.AddListener(OnClick);
 
         m_inputImage = GetComponent<Image>();
         m_inputImage.enabled = false;
+
+        m_opened = false;
     }
 
 	void OnClick () {
@@ -92,8 +95,8 @@ public class CrossPromotionDisplay : MonoBehaviour {
 
     private void Update()
     {
-        // Pressing C opens the tile in any build.
-        if(Input.GetKeyDown(KeyCode.C))
+        // Pressing C opens the tile in development builds only.
+        if(Debug.isDebugBuild && Input.GetKeyDown(KeyCode.C))
         {
             Open();
         }
