@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 6: the four boss fights, each won the way its manager counts hits; the win reports
+/// The four boss fights, each won the way its manager counts hits; the win reports
 /// Defeat_Boss and the lowered goal ends the level.
 /// </summary>
 public class BossTests

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 6: death by the level's hazard and enemies, the revive offers and their prices, and each
+/// Death by the level's hazard and enemies, the revive offers and their prices, and each
 /// enemy class killing and being defeated.
 /// </summary>
 public class LevelDeathTests

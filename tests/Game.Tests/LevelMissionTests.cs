@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: a level's missions counted from its objects, the mission stars and HUD, the stars saved
+/// A level's missions counted from its objects, the mission stars and HUD, the stars saved
 /// and shown in the menu, and the dash with its cooldown, tutorial and offer.
 /// </summary>
 public class LevelMissionTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4: a walking level from the menu's Play to the goal; pause, restart, back to the menu,
+/// A walking level from the menu's Play to the goal; pause, restart, back to the menu,
 /// time scale, the ads between runs and at the level end, and the level's audio.
 /// </summary>
 public class LevelTests

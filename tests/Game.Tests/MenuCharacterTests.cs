@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Character selection from the menu (issue 8): paging, the action that fits each character,
+/// Character selection from the menu: paging, the action that fits each character,
 /// buying with coins or an ad, and using one.
 /// </summary>
 public class MenuCharacterTests

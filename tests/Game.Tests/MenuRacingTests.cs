@@ -3,7 +3,7 @@ using Xunit;
 using RacingEpisodeID = EpisodeDefinitions.RacingEpisodeID;
 
 /// <summary>
-/// The racing menu opened from the main menu (issue 7, menu side): paging, unlocking an episode and
+/// The racing menu opened from the main menu (menu side): paging, unlocking an episode and
 /// starting its race.
 /// </summary>
 public class MenuRacingTests

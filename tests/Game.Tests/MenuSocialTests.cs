@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu's cross-promotion views, social buttons and sign-in state (issue 11, menu side).
+/// The menu's cross-promotion views, social buttons and sign-in state (menu side).
 /// </summary>
 public class MenuSocialTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The prize wheel (issue 10): the free spin, the prize under the pointer, the countdown, the
+/// The prize wheel: the free spin, the prize under the pointer, the countdown, the
 /// background time and the bonus spin through an ad.
 /// </summary>
 public class MenuSpinnerTests

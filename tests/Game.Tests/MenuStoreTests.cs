@@ -2,7 +2,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The store opened from the menu (issue 9): the online view, a purchase the billing stand-in
+/// The store opened from the menu: the online view, a purchase the billing stand-in
 /// declines, one a test completes, and the rewarded ad for coins.
 /// </summary>
 public class MenuStoreTests

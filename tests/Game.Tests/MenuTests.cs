@@ -3,7 +3,7 @@ using Xunit;
 using StoryEpisodeID = EpisodeDefinitions.StoryEpisodeID;
 
 /// <summary>
-/// The main menu (issue 3): first launch, the story level selection, settings, the wipe, the rate
+/// The main menu: first launch, the story level selection, settings, the wipe, the rate
 /// prompt and the reward popup.
 /// </summary>
 public class MenuTests

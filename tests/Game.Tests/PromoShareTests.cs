@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Sharing the level's screenshot, achievements, and the promo load when its server can't be
-/// reached (issue 11).
+/// reached.
 /// </summary>
 public class PromoShareTests
 {

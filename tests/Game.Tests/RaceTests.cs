@@ -3,7 +3,7 @@ using UnityEngine.SocialPlatforms;
 using Xunit;
 
 /// <summary>
-/// Issue 7, the race and its score page: countdown, steering, AI cars, score objects, revive,
+/// The race and its score page: countdown, steering, AI cars, score objects, revive,
 /// laps, ranks, the final score, the saved bests and the leaderboard.
 /// </summary>
 public class RaceTests
