@@ -31,7 +31,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
         SetAudioMusicMuted(SaveData.IsMusicMuted());
 
         // Do not play these tracks if this is not a game level
-        if (!SingletonBehaviour<LevelData>.Instance)
+        if (!LevelData.Instance)
             return;
 
         // The start clip must run before the music coroutine starts, because it sets
@@ -59,19 +59,19 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
     void PlayLevelStartClip()
     {
-        if (SingletonBehaviour<LevelData>.Instance.LevelStartClip.Clip)
+        if (LevelData.Instance.LevelStartClip.Clip)
         {
-            m_initialMusicDelay = SingletonBehaviour<LevelData>.Instance.LevelStartClip.Clip.length;
-            PlaySFX(SingletonBehaviour<LevelData>.Instance.LevelStartClip);
+            m_initialMusicDelay = LevelData.Instance.LevelStartClip.Clip.length;
+            PlaySFX(LevelData.Instance.LevelStartClip);
         }
     }
 
     void InitializeAmbientTrack()
     {
-        if (SingletonBehaviour<LevelData>.Instance.BackgroundAmbient.Clip)
+        if (LevelData.Instance.BackgroundAmbient.Clip)
         {
-            m_ambientSourcePrimary.clip = SingletonBehaviour<LevelData>.Instance.BackgroundAmbient.Clip;
-            m_ambientSourcePrimary.volume = SingletonBehaviour<LevelData>.Instance.BackgroundAmbient.Volume;
+            m_ambientSourcePrimary.clip = LevelData.Instance.BackgroundAmbient.Clip;
+            m_ambientSourcePrimary.volume = LevelData.Instance.BackgroundAmbient.Volume;
             m_ambientSourcePrimary.Play();
         }
     }
@@ -81,8 +81,8 @@ public class AudioManager : SingletonBehaviour<AudioManager>
         // The music waits for the level-start clip's length; when there is no start clip the delay
         // stays 0. For example, a 2.5 s jingle starts the background track 2.5 s after Start.
         yield return new WaitForSeconds(m_initialMusicDelay);
-        m_musicSourcePrimary.clip = SingletonBehaviour<LevelData>.Instance.BackgroundTrack.Clip;
-        m_musicSourcePrimary.volume = SingletonBehaviour<LevelData>.Instance.BackgroundTrack.Volume;
+        m_musicSourcePrimary.clip = LevelData.Instance.BackgroundTrack.Clip;
+        m_musicSourcePrimary.volume = LevelData.Instance.BackgroundTrack.Volume;
         m_musicSourcePrimary.Play();
     }
 

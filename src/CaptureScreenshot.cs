@@ -57,7 +57,7 @@ public class CaptureScreenshot : MonoBehaviour
         Rect rect = new Rect (0.0f, 0.0f, Screenshot.width, Screenshot.height);
         Sprite sprite = Sprite.Create (Screenshot, rect, Vector2.zero);
 
-        SingletonBehaviour<IngameUIManager>.Instance.GameOverPage.SetScreenshot (sprite);
+        IngameUIManager.Instance.GameOverPage.SetScreenshot (sprite);
 
         byte[] imageBytes = Screenshot.EncodeToPNG ();
 

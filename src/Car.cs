@@ -36,7 +36,7 @@ public class Car : MonoBehaviour
 		Lap = -1;
 		SetMidpoint(true);
 
-		m_engineSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_engineAudio, transform, true);
+		m_engineSource = AudioManager.Instance.PlaySFX(m_engineAudio, transform, true);
 	}
 
 

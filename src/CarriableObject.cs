@@ -56,19 +56,19 @@ public class CarriableObject : MonoBehaviour
 
 	void StartCarry()
 	{
-		if (SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame) {
+		if (GameManager.Instance.GameState != GameState.Ingame) {
 			return;
 		}
 
 		// Only one object is carried at a time, and disabled pickups are ignored until
 		// SetPickable(true).
-		if (SingletonBehaviour<PlayerCharacter>.Instance.IsCarryingObject || !m_canBePickedUp) {
+		if (PlayerCharacter.Instance.IsCarryingObject || !m_canBePickedUp) {
 			return;
 		}
 
 		// Start the pickup process
-		SingletonBehaviour<PlayerCharacter>.Instance.StartCarry(this);
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_pickupAudio, false);
+		PlayerCharacter.Instance.StartCarry(this);
+		AudioManager.Instance.PlaySFX(m_pickupAudio, false);
 
 		m_activated = true;
 
@@ -77,7 +77,7 @@ public class CarriableObject : MonoBehaviour
 		}
 
 		// Move the transform to the player
-		transform.position = SingletonBehaviour<PlayerCharacter>.Instance.transform.position;
+		transform.position = PlayerCharacter.Instance.transform.position;
 
 		// Scale the object down
 		transform.localScale *= m_scaleFactor;
@@ -115,12 +115,12 @@ public class CarriableObject : MonoBehaviour
 		}
 
 		// Any carried object hides every other pickup's highlight.
-		if (SingletonBehaviour<PlayerCharacter>.Instance.IsCarryingObject) {
+		if (PlayerCharacter.Instance.IsCarryingObject) {
 			m_highlightParticle.Stop();
 			return;
 		}
 
-		bool carrying = SingletonBehaviour<PlayerCharacter>.Instance.IsCarryingObject;
+		bool carrying = PlayerCharacter.Instance.IsCarryingObject;
 		if (carrying && m_highlightParticle.isPlaying) {
 			m_highlightParticle.Stop();
 		} else if (!m_highlightParticle.isPlaying) {
@@ -144,20 +144,20 @@ public class CarriableObject : MonoBehaviour
 	{
 		while (true) {
 			// Move pickup to the player's position + the offset
-			transform.position = SingletonBehaviour<PlayerCharacter>.Instance.transform.position;
+			transform.position = PlayerCharacter.Instance.transform.position;
 			transform.position += m_carryOffset;
 
 			// Add a hover
 			Vector3 pos = transform.position;
 			// Example: height 1, speed 1 swings y by ±0.5 around player y plus m_carryOffset.y.
 			pos.y = Mathf.Sin(Time.timeSinceLevelLoad * m_hoverSpeed) * 0.5f * m_hoverHeight;
-			pos.y += (m_carryOffset.y + SingletonBehaviour<PlayerCharacter>.Instance.transform.position.y);
+			pos.y += (m_carryOffset.y + PlayerCharacter.Instance.transform.position.y);
 			transform.position = pos;
 
 			if (m_rotateWithPlayer) {
 				// Make the pickup face where the player is going
 				// by matching y rotations
-				var playerRot = SingletonBehaviour<PlayerCharacter>.Instance.transform.eulerAngles;
+				var playerRot = PlayerCharacter.Instance.transform.eulerAngles;
 				// Keeps the object's own x and z tilt so only the yaw follows the player.
 				playerRot.x = transform.eulerAngles.x;
 				playerRot.z = transform.eulerAngles.z;

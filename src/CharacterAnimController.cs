@@ -101,16 +101,16 @@ public class CharacterAnimController : MonoBehaviour
 		} else if (cause == PlayerCharacter.DeathCause.Burnt) {
 			StartCoroutine(DeathBurnSequence());
 			Animations.DieByBurningParticle.Play();
-			SingletonBehaviour<PlayerCharacter>.Instance.ResetTilt();
+			PlayerCharacter.Instance.ResetTilt();
 		} else if (cause == PlayerCharacter.DeathCause.Squished) {
 			// Zero time is clamped to 0.01 s in ScaleDownSequence, so the flattening takes about a
 			// frame.
 			StartCoroutine(ScaleDownSequence(0f, 0f));
-			SingletonBehaviour<PlayerCharacter>.Instance.ResetTilt();
+			PlayerCharacter.Instance.ResetTilt();
 		} else if (cause == PlayerCharacter.DeathCause.Cut) {
 			SetCharacterVisibility(false);
 			Animations.DieByCutParticle.Play();
-			SingletonBehaviour<PlayerCharacter>.Instance.ResetTilt();
+			PlayerCharacter.Instance.ResetTilt();
 		}
 
 		// m_hasExploded is never cleared, not even by Revive, so the pieces are thrown only on

@@ -24,12 +24,12 @@ public class CharacterAudioController : MonoBehaviour
 
 	public void PlayStep()
 	{
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Steps.GetRandomClipSet(), false);
+        AudioManager.Instance.PlaySFX(AudioSet.Steps.GetRandomClipSet(), false);
 	}
 
 	public void PlayBump()
 	{
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Bumps.GetRandomClipSet(), false);
+        AudioManager.Instance.PlaySFX(AudioSet.Bumps.GetRandomClipSet(), false);
 	}
 
 	/// <summary>
@@ -38,17 +38,17 @@ public class CharacterAudioController : MonoBehaviour
 	public void PlayDead(PlayerCharacter.DeathCause cause)
 	{
 		if (cause == PlayerCharacter.DeathCause.Fall) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByFalling, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathByFalling, false);
 		} else if (cause == PlayerCharacter.DeathCause.Burnt) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByBurnt, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathByBurnt, false);
 		} else if (cause == PlayerCharacter.DeathCause.Squished) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathBySquished, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathBySquished, false);
 		} else if (cause == PlayerCharacter.DeathCause.Cut) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByCut, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathByCut, false);
 		} else if (cause == PlayerCharacter.DeathCause.Drown) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByDrown, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathByDrown, false);
 		} else if (cause == PlayerCharacter.DeathCause.Hit) {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByHit, false);
+            AudioManager.Instance.PlaySFX(AudioSet.DeathByHit, false);
 		}
 	}
 

@@ -7,7 +7,7 @@ public class ChaserCustomEvent : MonoBehaviour
 
 	public void PlayAudio()
 	{
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(audioSet, false);
+        AudioManager.Instance.PlaySFX(audioSet, false);
 	}
 
 	public void InitializeChaser()

@@ -59,21 +59,21 @@ public class ChaserGeneric : MonoBehaviour
         splineFollower.autoFollow = true;
         splineFollower.followSpeed = followSpeed;
 
-        chaserAudioSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(chaserFollowAudio, this.gameObject.transform, true);
+        chaserAudioSource = AudioManager.Instance.PlaySFX(chaserFollowAudio, this.gameObject.transform, true);
     }
 
     void Update()
     {
         // At level end the speed is forced to zero every frame, which overrides any speed set
         // elsewhere.
-        if(SingletonBehaviour<GameManager>.Instance.GameState == GameState.LevelEnd)
+        if(GameManager.Instance.GameState == GameState.LevelEnd)
         {
             splineFollower.followSpeed = 0f;
         }
         else
         {
             splineFollower.followSpeed = followSpeed;
-            float distance = Vector3.Distance(SingletonBehaviour<PlayerCharacter>.Instance.transform.position, this.gameObject.transform.position);
+            float distance = Vector3.Distance(PlayerCharacter.Instance.transform.position, this.gameObject.transform.position);
             // Catch-up rule: beyond 16 units from the player the speed is fixed at 10, whatever
             // followSpeed is. With followSpeed 4 a distant chaser speeds up, but with followSpeed
             // 12 it slows down.
@@ -117,7 +117,7 @@ public class ChaserGeneric : MonoBehaviour
 
         crashTriggerEvent.Trigger();
 
-        SingletonBehaviour<MissionManager>.Instance.ReportProgress(new MissionDefinition(MissionType.Defeat, m_missionDefeatType, 0, 1f), 1);
+        MissionManager.Instance.ReportProgress(new MissionDefinition(MissionType.Defeat, m_missionDefeatType, 0, 1f), 1);
     }
 
     public void CollectItem()
@@ -142,7 +142,7 @@ public class ChaserGeneric : MonoBehaviour
             item.Play();
         }
 
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX(explosionAudioClip, this.gameObject.transform.position, false);
+		AudioManager.Instance.PlaySFX(explosionAudioClip, this.gameObject.transform.position, false);
 
         chaserDeathCollider.enabled = false;
 
@@ -152,7 +152,7 @@ public class ChaserGeneric : MonoBehaviour
         }
 
         chaserAudioSource.Stop();
-        SingletonBehaviour<MissionManager>.Instance.ReportProgress(new MissionDefinition(MissionType.Defeat, m_missionDefeatType, 0, 1f), 1);
+        MissionManager.Instance.ReportProgress(new MissionDefinition(MissionType.Defeat, m_missionDefeatType, 0, 1f), 1);
     }
 
 	public void StopMovement()

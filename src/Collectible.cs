@@ -26,7 +26,7 @@ public class Collectible : MonoBehaviour
 
     void Initialize()
     {
-        if(SingletonBehaviour<MissionManager>.Instance.IsValidForMissionStar(MissionType.Collect, m_missionObjectType))
+        if(MissionManager.Instance.IsValidForMissionStar(MissionType.Collect, m_missionObjectType))
         {
             CreateMissionStar();
         }
@@ -34,7 +34,7 @@ public class Collectible : MonoBehaviour
 
     void CreateMissionStar()
     {
-        m_missionStar = SingletonBehaviour<MissionManager>.Instance.CreateMissionStar(MissionType.Collect, m_missionObjectType);
+        m_missionStar = MissionManager.Instance.CreateMissionStar(MissionType.Collect, m_missionObjectType);
         // The star is placed m_missionStarOffset units above the pickup, 3 by default.
         m_missionStar.transform.position = transform.position;
         Vector3 offset = m_missionStar.transform.position;
@@ -59,20 +59,20 @@ public class Collectible : MonoBehaviour
         // component destroys it when it finishes.
         m_collectParticle.transform.parent = null;
         m_collectParticle.gameObject.AddComponent<DestroyObjectAfterParticleFinish>();
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_collectAudioClips.GetRandomClipSet(), false);
+        AudioManager.Instance.PlaySFX(m_collectAudioClips.GetRandomClipSet(), false);
         gameObject.SetActive(false);
 
         // a behaviour for each type so that we can expand easily
         if(m_type == Type.SugarCube)
         {
             ResourceManager.AddSC(1);
-            SingletonBehaviour<IngameUIManager>.Instance.CollectSC();
+            IngameUIManager.Instance.CollectSC();
         }
         else if(m_type == Type.Snail)
         {
-            float speed = SingletonBehaviour<PlayerCharacter>.Instance.RotationSpeed;
+            float speed = PlayerCharacter.Instance.RotationSpeed;
             // Each snail halves the current speed, so two snails leave a quarter of it.
-            SingletonBehaviour<PlayerCharacter>.Instance.SetRotationSpeed(speed * 0.5f);        // slow down rotation speed
+            PlayerCharacter.Instance.SetRotationSpeed(speed * 0.5f);        // slow down rotation speed
         }
 
         // Guards against a second report if the object is re-enabled and collected again.
@@ -82,7 +82,7 @@ public class Collectible : MonoBehaviour
 
     void ReportMissionProgress()
     {
-        SingletonBehaviour<MissionManager>.Instance.ReportProgress(new MissionDefinition(MissionType.Collect, m_missionObjectType, 0, 1f), 1);
+        MissionManager.Instance.ReportProgress(new MissionDefinition(MissionType.Collect, m_missionObjectType, 0, 1f), 1);
         m_activated = true;
     }
 }

@@ -34,11 +34,11 @@ public class DeathObject : MonoBehaviour
 		}
 
 		// Outside Ingame (cutscene, level over, already dead) a contact does nothing.
-		if (SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame)
+		if (GameManager.Instance.GameState != GameState.Ingame)
 		{
 			return;
 		}
 
-		SingletonBehaviour<PlayerCharacter>.Instance.Die(m_deathCause);
+		PlayerCharacter.Instance.Die(m_deathCause);
 	}
 }

@@ -99,7 +99,7 @@ public class EnemyFollower : MonoBehaviour {
 
 	#region Callbacks
 	private void Start() {	
-		m_moveTarget = SingletonBehaviour<PlayerCharacter>.Instance.transform;
+		m_moveTarget = PlayerCharacter.Instance.transform;
 		
 		if (m_chaseTarget) {
 			m_moveTarget = m_chaseTarget;
@@ -160,11 +160,11 @@ public class EnemyFollower : MonoBehaviour {
 		// audio
 
 		if (m_idleAudio.IsValid) {
-			m_idleAudioSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_idleAudio, transform, true);
+			m_idleAudioSource = AudioManager.Instance.PlaySFX(m_idleAudio, transform, true);
 		}
 
 		if (m_followerAudio.IsValid && m_followerAudioSource == null) {
-			m_followerAudioSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_followerAudio, transform, true);
+			m_followerAudioSource = AudioManager.Instance.PlaySFX(m_followerAudio, transform, true);
 			// The follower loop is created once and stopped at once; UpdateAudio plays it only
 			// while the agent moves.
 			m_followerAudioSource.Stop();
@@ -196,7 +196,7 @@ public class EnemyFollower : MonoBehaviour {
 	void Update() {
 		// The agent runs only while active and the game is in the Ingame state, so pausing or
 		// leaving the level freezes every follower without touching m_active.
-		m_agent.enabled = m_active && (SingletonBehaviour<GameManager>.Instance.GameState == GameState.Ingame);
+		m_agent.enabled = m_active && (GameManager.Instance.GameState == GameState.Ingame);
 		IsMoving = (m_agent.velocity.magnitude >= 0.1f);
 
 		// Dead followers skip audio, revive saving and chasing, but the agent state above is still
@@ -254,7 +254,7 @@ public class EnemyFollower : MonoBehaviour {
 	private void SaveRevivePosition() {
 		// The spot is saved only while the player is more than 15 units away, so a revive never
 		// puts the enemy right beside the player.
-		float distance = (SingletonBehaviour<PlayerCharacter>.Instance.transform.position - transform.position).magnitude;
+		float distance = (PlayerCharacter.Instance.transform.position - transform.position).magnitude;
 
 		if (distance > m_maxDistanceToPlayerToSaveRevivePoint) {
 			m_revivePosition = transform.position;

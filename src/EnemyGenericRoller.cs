@@ -43,13 +43,13 @@ public class EnemyGenericRoller : MonoBehaviour {
 
 	private void PreAttackSound() {
 		if (m_preAttackClip != null) {
-			SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_preAttackClip, transform.position, false);
+			AudioManager.Instance.PlaySFX(m_preAttackClip, transform.position, false);
 		}
 	}
 
 	private void AttackSound() {
 		if (m_attackClip != null) {
-			SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_attackClip, transform.position, false);
+			AudioManager.Instance.PlaySFX(m_attackClip, transform.position, false);
 		}
 
 		if (m_attackParticle != null) {

@@ -84,19 +84,19 @@ public class EnemySimpleAttack : MonoBehaviour {
     }
 
     public void CheckDeath() {
-        float distance = (SingletonBehaviour<PlayerCharacter>.Instance.transform.position - m_deathPoint.transform.position).magnitude;
+        float distance = (PlayerCharacter.Instance.transform.position - m_deathPoint.transform.position).magnitude;
 
         // A player at exactly m_deathRadius from any death point dies; Die can be called once per
         // point in range.
         if (distance <= m_deathRadius) {
-            SingletonBehaviour<PlayerCharacter>.Instance.Die(m_deathCause);
+            PlayerCharacter.Instance.Die(m_deathCause);
         }
 
         for (int i = 0; i < m_extraDeathPoints.Length; i++) {
-            distance = (SingletonBehaviour<PlayerCharacter>.Instance.transform.position - m_extraDeathPoints[i].transform.position).magnitude;
+            distance = (PlayerCharacter.Instance.transform.position - m_extraDeathPoints[i].transform.position).magnitude;
 
             if (distance <= m_deathRadius) {
-                SingletonBehaviour<PlayerCharacter>.Instance.Die(m_deathCause);
+                PlayerCharacter.Instance.Die(m_deathCause);
             }
         }
     }
@@ -107,13 +107,13 @@ public class EnemySimpleAttack : MonoBehaviour {
 
     private void PreAttackSound() {
 		if (m_preAttackClip != null) {
-			SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_preAttackClip, transform, false);
+			AudioManager.Instance.PlaySFX(m_preAttackClip, transform, false);
 		}
 	}
 
 	private void AttackSound() {
 		if (m_attackClip != null) {
-			SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_attackClip, transform.position, false);
+			AudioManager.Instance.PlaySFX(m_attackClip, transform.position, false);
 		}
 
 		if (m_attackParticle != null) {

@@ -50,16 +50,16 @@ public class GameOverPage : Popup
     private void PressedBackButton()
     {
         // Return to main menu.
-        if (m_buttonMenu.activeSelf && !SingletonBehaviour<CharacterSelectionPage>.Instance.m_active &&
-            !SingletonBehaviour<InAppPurchasePage>.Instance.m_content.activeSelf)
+        if (m_buttonMenu.activeSelf && !CharacterSelectionPage.Instance.m_active &&
+            !InAppPurchasePage.Instance.m_content.activeSelf)
         {
-            SingletonBehaviour<IngameUIManager>.Instance.ReturnToMenus();
+            IngameUIManager.Instance.ReturnToMenus();
         }
         // Next level.
-        else if (m_nextLevelButton.activeSelf && !SingletonBehaviour<CharacterSelectionPage>.Instance.m_active &&
-            !SingletonBehaviour<InAppPurchasePage>.Instance.m_content.activeSelf)
+        else if (m_nextLevelButton.activeSelf && !CharacterSelectionPage.Instance.m_active &&
+            !InAppPurchasePage.Instance.m_content.activeSelf)
         {
-            SingletonBehaviour<IngameUIManager>.Instance.LoadNextLevel();
+            IngameUIManager.Instance.LoadNextLevel();
         }
     }
 

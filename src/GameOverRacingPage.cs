@@ -41,14 +41,14 @@ public class GameOverRacingPage : MonoBehaviour
     {
         m_timeText.text = TimeFormat.GetTimeAsString(time, true, true, true);
 
-        int timePoints = SingletonBehaviour<RacingLevelData>.Instance.MaxPoints;
+        int timePoints = RacingLevelData.Instance.MaxPoints;
 
         // Whole seconds past the deduction start cost points. The cast truncates, and a time under
         // the start adds points, but the clamp caps them at MaxPoints. Example: MaxPoints 10000,
         // start 60, 5 per second, time 75.8 gives 15 seconds, so 9925 points.
-        int pointsToSubtract = (int)(time - (SingletonBehaviour<RacingLevelData>.Instance.PointDeductionStartsAtSeconds));
-        timePoints -= pointsToSubtract * SingletonBehaviour<RacingLevelData>.Instance.PointDeductionPerSecond;
-        timePoints = Mathf.Clamp(timePoints, 0, SingletonBehaviour<RacingLevelData>.Instance.MaxPoints);
+        int pointsToSubtract = (int)(time - (RacingLevelData.Instance.PointDeductionStartsAtSeconds));
+        timePoints -= pointsToSubtract * RacingLevelData.Instance.PointDeductionPerSecond;
+        timePoints = Mathf.Clamp(timePoints, 0, RacingLevelData.Instance.MaxPoints);
 
         // Get rid of last zero
         timePoints /= 10;
@@ -120,7 +120,7 @@ public class GameOverRacingPage : MonoBehaviour
 
     private IEnumerator ScoreSequence()
     {
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_finishAudio, false);
+        AudioManager.Instance.PlaySFX(m_finishAudio, false);
         m_highscoreText.gameObject.SetActive(false);
         yield return new WaitForSeconds(1f);
 
@@ -129,7 +129,7 @@ public class GameOverRacingPage : MonoBehaviour
 
         // One looping source serves all three counts. It is stopped after each count and played
         // again before the next.
-        AudioSource aSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_countLoop, true);
+        AudioSource aSource = AudioManager.Instance.PlaySFX(m_countLoop, true);
 
         // With m_scoreScrollTime at 1, each count runs about one second. The last Lerp frame can
         // stop short of the target, so the exact value is set after the loop.
@@ -191,7 +191,7 @@ public class GameOverRacingPage : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         if (m_highscoreAchieved)
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_newHighscore, false);
+            AudioManager.Instance.PlaySFX(m_newHighscore, false);
 
         // The highscore line and the buttons appear only after all three counts finish.
         m_highscoreText.gameObject.SetActive(true);

@@ -45,8 +45,8 @@ public class HeyPlayRewardUI : SingletonBehaviour<HeyPlayRewardUI>
 
         ResourceManager.AddSC(m_sugarAmount);
 
-        if (SingletonBehaviour<MainMenu>.Instance != null)
-            SingletonBehaviour<MainMenu>.Instance.PlaySCParticle();
+        if (MainMenu.Instance != null)
+            MainMenu.Instance.PlaySCParticle();
 
         // The disappear clip plays only while time runs. When paused, the popup is hidden at once.
         if (Time.timeScale > 0)

@@ -89,9 +89,9 @@ public class InAppPurchasePage : SingletonBehaviour<InAppPurchasePage>
 
     public void Close()
     {
-        if (SingletonBehaviour<MainMenu>.Instance)
+        if (MainMenu.Instance)
         {
-            SingletonBehaviour<MainMenu>.Instance.ShowMainPage(false);
+            MainMenu.Instance.ShowMainPage(false);
         }
 
         m_camera.enabled = false;

@@ -122,7 +122,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 	/// </summary>
 	void Update()
 	{
-		bool ingame = (SingletonBehaviour<GameManager>.Instance.GameState == GameState.Ingame);
+		bool ingame = (GameManager.Instance.GameState == GameState.Ingame);
 		m_pauseButton.SetActive(ingame);
 	}
 
@@ -138,15 +138,15 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         yield return new WaitForSeconds(1f);
 		// A revive is offered while TryCount is 3 or less; from the fourth try on, the run goes
 		// straight to game over.
-		if (SingletonBehaviour<GameManager>.Instance.TryCount <= 3)
+		if (GameManager.Instance.TryCount <= 3)
 		{
 			RevivePage.Open();
-			SingletonBehaviour<GameManager>.Instance.SetGameState(GameState.WaitingForRevive);
+			GameManager.Instance.SetGameState(GameState.WaitingForRevive);
 		}
 		else
 		{
 			ShowGameover();
-			SingletonBehaviour<GameManager>.Instance.SetGameState(GameState.LevelEnd);
+			GameManager.Instance.SetGameState(GameState.LevelEnd);
 		}
     }
 
@@ -186,12 +186,12 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
     public void OpenIAPStore()
     {
-		SingletonBehaviour<InAppPurchasePage>.Instance.OpenStore();
+		InAppPurchasePage.Instance.OpenStore();
     }
 
     public void ShowPause()
     {
-        SingletonBehaviour<UserInput>.Instance.SetInputEnabled(false);
+        UserInput.Instance.SetInputEnabled(false);
         PausePage.Open();
 
         if (GameManager.GameMode == GameMode.Default)
@@ -206,7 +206,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         // not also reach gameplay.
         StartCoroutine(CoroutineExtensions.DelayAction(() =>
             {
-                SingletonBehaviour<UserInput>.Instance.SetInputEnabled(true);
+                UserInput.Instance.SetInputEnabled(true);
             }, 0.1f));
     }
 
@@ -225,14 +225,14 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
     /// </summary>
     public void OpenCharacterSelectionPage()
     {
-        SingletonBehaviour<CameraManager>.Instance.SetCameraEnabled(false);
+        CameraManager.Instance.SetCameraEnabled(false);
         m_uiCamera.enabled = false;
-        SingletonBehaviour<CharacterSelectionPage>.Instance.Open();
+        CharacterSelectionPage.Instance.Open();
     }
 
     void CloseCharacterSelectionPage()
     {
-        SingletonBehaviour<CameraManager>.Instance.SetCameraEnabled(true);
+        CameraManager.Instance.SetCameraEnabled(true);
         m_uiCamera.enabled = true;
     }
 

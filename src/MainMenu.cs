@@ -50,7 +50,7 @@ public class MainMenu : SingletonBehaviour<MainMenu>
         }
         SaveData.UnlockFirstAssets();
 
-        SingletonBehaviour<SpinnerPage>.Instance.Initialize();
+        SpinnerPage.Instance.Initialize();
 
         m_currencyHUD.Show();
 

@@ -24,7 +24,7 @@ public class PausePage : MonoBehaviour
     {
         GameManager.Paused = false;
         // Restores the level's own time scale rather than 1.
-        Time.timeScale = SingletonBehaviour<LevelData>.Instance.TimeScale;
+        Time.timeScale = LevelData.Instance.TimeScale;
         m_content.SetActive(false);
     }
 

@@ -206,7 +206,7 @@ public class PlayerCar : SingletonBehaviour<PlayerCar>
 		transform.rotation = m_checkpoint.Rotation;
 		CameraManager.Instance.SetCameraFollowerSpeed(5f);
 		CameraManager.Instance.Shake(new CameraShakeValues(0.2f, 1f));
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_reviveAudio, false);
+		AudioManager.Instance.PlaySFX(m_reviveAudio, false);
 		StartCoroutine(CoroutineExtensions.DelayAction(() => 
 			{
 				// Re-applies the checkpoint pose and zeroes motion again so movement from the

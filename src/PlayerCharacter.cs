@@ -149,7 +149,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 	bool CanMove()
 	{
-		return GameManager.GameMode == GameMode.Walking && SingletonBehaviour<GameManager>.Instance.GameState == GameState.Ingame;
+		return GameManager.GameMode == GameMode.Walking && GameManager.Instance.GameState == GameState.Ingame;
 	}
 
 	// ---------------------------------------------------------------- input
@@ -242,7 +242,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 		m_hasDashed = true;
 
 		m_animController.PlayHop(true);
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_audioController.AudioSet.Dash.GetRandomClipSet(), false);
+		AudioManager.Instance.PlaySFX(m_audioController.AudioSet.Dash.GetRandomClipSet(), false);
 
 		ForceMove(transform.forward * m_dashLength, m_dashTime);
 
@@ -375,7 +375,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 	/// </summary>
 	public void Die(DeathCause cause)
 	{
-		if (SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame)
+		if (GameManager.Instance.GameState != GameState.Ingame)
 		{
 			return;
 		}
@@ -391,7 +391,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 		m_animController.PlayDie(cause);
 		m_audioController.PlayDead(cause);
 
-		SingletonBehaviour<GameManager>.Instance.OnLevelFailed(cause);
+		GameManager.Instance.OnLevelFailed(cause);
 	}
 
 	/// <summary>
@@ -413,8 +413,8 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 		m_animController.Revive();
 		m_animController.PlayIdle();
 
-		SingletonBehaviour<GameManager>.Instance.SetGameState(GameState.WaitingForStart);
-		SingletonBehaviour<IngameUIManager>.Instance.OnStartPrewarm();
+		GameManager.Instance.SetGameState(GameState.WaitingForStart);
+		IngameUIManager.Instance.OnStartPrewarm();
 	}
 
 	void SaveRevivePoint()
@@ -455,7 +455,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 	void SetDashTutorial(bool shown)
 	{
 		m_dashTutorialShown = shown;
-		SingletonBehaviour<IngameUIManager>.Instance.SetDashTutorial(shown);
+		IngameUIManager.Instance.SetDashTutorial(shown);
 	}
 
 	/// <summary>
@@ -472,7 +472,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
 		if (!SaveData.HasDashAdBeenShown())
 		{
-			SingletonBehaviour<InAppPurchasePage>.Instance.OpenDashPopup();
+			InAppPurchasePage.Instance.OpenDashPopup();
 		}
 	}
 }

@@ -97,8 +97,8 @@ public class PuzzleBoss002Manager : MonoBehaviour {
 	}
 
 	private IEnumerator FinishSequence () {
-		SingletonBehaviour<PlayerCharacter>.Instance.StopForceMove ();
-		SingletonBehaviour<UserInput>.Instance.SetInputEnabled (false);
+		PlayerCharacter.Instance.StopForceMove ();
+		UserInput.Instance.SetInputEnabled (false);
 
 		// Input stays disabled for about 4.5 seconds in total (1 + 0.5 + 3).
 		yield return new WaitForSeconds (1f);
@@ -110,7 +110,7 @@ public class PuzzleBoss002Manager : MonoBehaviour {
 
 		m_bossDeathCollider.enabled = false;
 
-		SingletonBehaviour<AudioManager>.Instance.PlayMusic (m_musicAfterWin);
+		AudioManager.Instance.PlayMusic (m_musicAfterWin);
 
 		ReportMissionProgress();
 
@@ -119,10 +119,10 @@ public class PuzzleBoss002Manager : MonoBehaviour {
 		m_rope.SetActive (false);
 		// Unparenting the goal lets it stay put once its old parent moves.
 		m_goalGameObject.transform.parent = null;
-		SingletonBehaviour<UserInput>.Instance.SetInputEnabled (true);
+		UserInput.Instance.SetInputEnabled (true);
 	}
 
 	private void ReportMissionProgress () {
-		SingletonBehaviour<MissionManager>.Instance.ReportProgress (new MissionDefinition (MissionType.Defeat, MissionSubType.Defeat_Boss), 1);
+		MissionManager.Instance.ReportProgress (new MissionDefinition (MissionType.Defeat, MissionSubType.Defeat_Boss), 1);
 	}
 }

@@ -60,7 +60,7 @@ public class PuzzleBoss003Manager : MonoBehaviour {
 			if (timer < m_positionChangeInterval) {
 				// The timer only advances while the boss stands still and the game is Ingame, so
 				// the interval counts idle time only.
-				if (m_bossAI.IsMoving || SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame) {
+				if (m_bossAI.IsMoving || GameManager.Instance.GameState != GameState.Ingame) {
 					yield return null;
 					continue;
 				} else {
@@ -90,13 +90,13 @@ public class PuzzleBoss003Manager : MonoBehaviour {
 	}
 
 	private IEnumerator FinishSequence () {
-		SingletonBehaviour<PlayerCharacter>.Instance.StopForceMove ();
-		SingletonBehaviour<UserInput>.Instance.SetInputEnabled (false);
+		PlayerCharacter.Instance.StopForceMove ();
+		UserInput.Instance.SetInputEnabled (false);
 
 		m_goalAnimator.Play (m_goalLowerDown.name);
 		m_goalAnimVariator.SetSpeed (1f);
 
-		SingletonBehaviour<AudioManager>.Instance.PlayMusic (m_musicAfterWin);
+		AudioManager.Instance.PlayMusic (m_musicAfterWin);
 
 		ReportMissionProgress();
 
@@ -104,11 +104,11 @@ public class PuzzleBoss003Manager : MonoBehaviour {
 
 		m_rope.SetActive (false);
 		m_goalGameObject.transform.parent = null;
-		SingletonBehaviour<UserInput>.Instance.SetInputEnabled (true);
+		UserInput.Instance.SetInputEnabled (true);
 	}
 
 	private void ReportMissionProgress () {
-		SingletonBehaviour<MissionManager>.Instance.ReportProgress (new MissionDefinition (MissionType.Defeat, MissionSubType.Defeat_Boss), 1);
+		MissionManager.Instance.ReportProgress (new MissionDefinition (MissionType.Defeat, MissionSubType.Defeat_Boss), 1);
 	}
 
 	/// <summary>
@@ -116,8 +116,8 @@ public class PuzzleBoss003Manager : MonoBehaviour {
 	/// 9.4 toward them, with no vertical part.
 	/// </summary>
 	private Vector3 CalculateProjectileForce () {
-		float playerDistance = (SingletonBehaviour<PlayerCharacter>.Instance.transform.position - m_projectileSpawner.m_projectileSpawnNode.position).magnitude;
-		Vector3 direction = (m_projectileSpawner.m_projectileSpawnNode.position - SingletonBehaviour<PlayerCharacter>.Instance.transform.position).normalized;
+		float playerDistance = (PlayerCharacter.Instance.transform.position - m_projectileSpawner.m_projectileSpawnNode.position).magnitude;
+		Vector3 direction = (m_projectileSpawner.m_projectileSpawnNode.position - PlayerCharacter.Instance.transform.position).normalized;
 
 		float controlParameter = 0.94f;
 		float playerDistMultiplier = playerDistance * controlParameter;

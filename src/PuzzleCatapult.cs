@@ -63,7 +63,7 @@ public class PuzzleCatapult : MonoBehaviour {
 	IEnumerator Arming () {
 		staticColliders1.SetActive (false);
 		staticColliders2.SetActive (true);
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (basketArm, false);
+		AudioManager.Instance.PlaySFX (basketArm, false);
 		yield return new WaitForSeconds (1f);
 		isArmed = true;
 		eventCollider.enabled = true;
@@ -84,7 +84,7 @@ public class PuzzleCatapult : MonoBehaviour {
 
 	IEnumerator LaunchBasket () {
 		yield return new WaitForSeconds (1f);
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (basketLaunch, false);
+		AudioManager.Instance.PlaySFX (basketLaunch, false);
 		basketAnimation.Play (basketLaunchClip.name);
 		basketLineRenderer.enabled = false;
 	}

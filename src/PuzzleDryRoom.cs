@@ -27,7 +27,7 @@ public class PuzzleDryRoom : MonoBehaviour
 		m_paperRollsDropped++;
 
 		if (m_paperRollsDropped >= m_paperRollsNeeded) {
-			SingletonBehaviour<MissionManager>.Instance.ReportProgress (new MissionDefinition (MissionType.Custom, MissionSubType.Custom_DryRoom), 1);
+			MissionManager.Instance.ReportProgress (new MissionDefinition (MissionType.Custom, MissionSubType.Custom_DryRoom), 1);
 		}
 	}
 }

@@ -7,6 +7,6 @@ public class RacingDeathTrigger : MonoBehaviour
     {
         // Any collider tagged Player revives the PlayerCar singleton, whichever object it was.
         if ( col.tag == "Player" )
-            SingletonBehaviour<PlayerCar>.Instance.Revive();
+            PlayerCar.Instance.Revive();
     }
 }

@@ -34,7 +34,7 @@ public class RacingGoalTrigger : MonoBehaviour
                 car.SetMidpoint(false);
 
                 if(col.tag == "Player")
-                    SingletonBehaviour<GameManager>.Instance.AddLap();
+                    GameManager.Instance.AddLap();
 
             }
             else if(m_type == Type.Midpoint)

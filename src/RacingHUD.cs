@@ -48,14 +48,14 @@ public class RacingHUD : MonoBehaviour
         if (GameManager.GameMode != GameMode.Racing)
             return;
 
-        m_pointsText.text = SingletonBehaviour<GameManager>.Instance.Points.ToString();
+        m_pointsText.text = GameManager.Instance.Points.ToString();
 
-        string tStr = TimeFormat.GetTimeAsString(SingletonBehaviour<GameManager>.Instance.PlayTimer, true, true, true);
+        string tStr = TimeFormat.GetTimeAsString(GameManager.Instance.PlayTimer, true, true, true);
         SetStringToText(tStr, m_timerTexts);
 
         string rStr = string.Empty;
         // Rank is zero-based. Ranks past third leave the rank text empty.
-        switch (SingletonBehaviour<PlayerCar>.Instance.Rank)
+        switch (PlayerCar.Instance.Rank)
         {
             case 0:
                 rStr = "1st";
@@ -69,11 +69,11 @@ public class RacingHUD : MonoBehaviour
         }
         SetStringToText(rStr, m_rankTexts);
 
-        int currenLap = SingletonBehaviour<GameManager>.Instance.Lap;
+        int currenLap = GameManager.Instance.Lap;
         // The clamp keeps the lap between 1 and Laps. With 3 laps, lap 0 shows "1/3" and lap 4
         // shows "3/3".
-        currenLap = Mathf.Clamp(currenLap, 1, SingletonBehaviour<RacingLevelData>.Instance.Laps);
-        string lapsStr = currenLap + "/" + SingletonBehaviour<RacingLevelData>.Instance.Laps;
+        currenLap = Mathf.Clamp(currenLap, 1, RacingLevelData.Instance.Laps);
+        string lapsStr = currenLap + "/" + RacingLevelData.Instance.Laps;
 
         SetStringToText(lapsStr, m_lapTexts);
     }
@@ -94,8 +94,8 @@ public class RacingHUD : MonoBehaviour
     void AnimateLaps()
     {
         // The final-lap effect fires when the lap counter reaches the level's lap count.
-        if (SingletonBehaviour<GameManager>.Instance.Lap == SingletonBehaviour<RacingLevelData>.Instance.Laps)
-            SingletonBehaviour<IngameUIManager>.Instance.DeathCauseEffect.AnimateFinalLap();
+        if (GameManager.Instance.Lap == RacingLevelData.Instance.Laps)
+            IngameUIManager.Instance.DeathCauseEffect.AnimateFinalLap();
         
         m_lapsAnimator.Play();
     }

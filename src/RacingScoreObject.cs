@@ -89,8 +89,8 @@ public class RacingScoreObject : MonoBehaviour {
 		m_activated = true;
 
 		AddPoints ();
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_scoreAudio, false);
-		SingletonBehaviour<IngameUIManager>.Instance.DeathCauseEffect.AnimateRacingObject (m_points);
+		AudioManager.Instance.PlaySFX (m_scoreAudio, false);
+		IngameUIManager.Instance.DeathCauseEffect.AnimateRacingObject (m_points);
 
 		StartCustomEvents ();
 
@@ -102,11 +102,11 @@ public class RacingScoreObject : MonoBehaviour {
 	}
 
 	private void AddPoints () {
-		SingletonBehaviour<GameManager>.Instance.AddPoints (m_points);
+		GameManager.Instance.AddPoints (m_points);
 	}
 
 	private void Hit () {
-		Vector3 dir = (transform.position - SingletonBehaviour<PlayerCharacter>.Instance.transform.position).normalized;
+		Vector3 dir = (transform.position - PlayerCharacter.Instance.transform.position).normalized;
 		// Since dir is normalized, the impulse has magnitude m_impactMultiplier away from the
 		// player. A Rigidbody is required.
 		m_rb.AddForce (dir * m_impactMultiplier, ForceMode.Impulse);
@@ -130,12 +130,12 @@ public class RacingScoreObject : MonoBehaviour {
 	}
 
 	private void PlayRandomAudioClip () {
-		if (m_collisionAudio == null || m_collisionAudio.Sets.Length <= 0 || m_audioTimer < m_minDelayBetweenAudioClips || SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame) {
+		if (m_collisionAudio == null || m_collisionAudio.Sets.Length <= 0 || m_audioTimer < m_minDelayBetweenAudioClips || GameManager.Instance.GameState != GameState.Ingame) {
 			return;
 		}
 
 		m_audioTimer = 0f;
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_collisionAudio.GetRandomClipSet(), transform.position, false);
+		AudioManager.Instance.PlaySFX (m_collisionAudio.GetRandomClipSet(), transform.position, false);
 	}
 
 	private void StartCustomEvents () {

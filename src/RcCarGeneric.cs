@@ -19,6 +19,6 @@ public class RcCarGeneric : MonoBehaviour {
 
 	private void RCSound()
 	{
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX(rcSoundBeginMove, rcCar.transform, false);
+		AudioManager.Instance.PlaySFX(rcSoundBeginMove, rcCar.transform, false);
 	}
 }

@@ -11,6 +11,6 @@ public class ReportMission : MonoBehaviour
     public void ReportProgress()
     {
         // m_count is passed alongside a definition built from the inspector type and subtype.
-        SingletonBehaviour<MissionManager>.Instance.ReportProgress(new MissionDefinition(m_missionType, m_missionSubType, 0, 1f), m_count);
+        MissionManager.Instance.ReportProgress(new MissionDefinition(m_missionType, m_missionSubType, 0, 1f), m_count);
     }
 }

@@ -29,12 +29,12 @@ public class SpecialCooldownTimer : MonoBehaviour
     void Update()
     {
         if (m_dashPurchased) return;
-        float maxTime = SingletonBehaviour<PlayerCharacter>.Instance.m_specialCooldown;
-        float currentTime = SingletonBehaviour<PlayerCharacter>.Instance.SpecialCooldownTimer;
+        float maxTime = PlayerCharacter.Instance.m_specialCooldown;
+        float currentTime = PlayerCharacter.Instance.SpecialCooldownTimer;
         // Shows the fraction of the cooldown elapsed. For example, 3 s of 6 s gives 0.5. The bar
         // shows only below 1 and while in game.
         m_timer.value = currentTime / maxTime;
-        m_content.SetActive(m_timer.value < 1 && SingletonBehaviour<GameManager>.Instance.GameState == GameState.Ingame);
+        m_content.SetActive(m_timer.value < 1 && GameManager.Instance.GameState == GameState.Ingame);
 
         // The ready animation fires once in the 0.1 s window just past the cooldown. m_canAnimate
         // blocks repeats until the sequence ends, and a frame that skips the window shows no

@@ -125,7 +125,7 @@ public class Spinner : MonoBehaviour
 
     IEnumerator SpinSequence (SpinnerRing ring) 
     {
-        SingletonBehaviour<SpinnerPage>.Instance.InitializeState (State.Spinning);
+        SpinnerPage.Instance.InitializeState (State.Spinning);
 
         // The idle drift is stopped first: its steady push would keep the ring above the stop
         // threshold for ever.
@@ -169,6 +169,6 @@ public class Spinner : MonoBehaviour
 
         m_effects.Flash ();
 
-        SingletonBehaviour<SpinnerPage>.Instance.InitializeState (ring.m_afterState, collectPrize);
+        SpinnerPage.Instance.InitializeState (ring.m_afterState, collectPrize);
     }
 }

@@ -14,28 +14,28 @@ public class SpinnerAudio : MonoBehaviour
 
     public void PlayTick () 
     {
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_spinningTick, false);
+        AudioManager.Instance.PlaySFX (m_spinningTick, false);
     }
 
     public void PlayWinAudio (bool bigWin) 
     {
         if (bigWin) 
         {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_bigWin, false);
+            AudioManager.Instance.PlaySFX (m_bigWin, false);
         }
         else 
         {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_normalWin, false);
+            AudioManager.Instance.PlaySFX (m_normalWin, false);
         }
     }
 
     public void PlayAppear () 
     {
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_pageAppear, false);
+        AudioManager.Instance.PlaySFX (m_pageAppear, false);
     }
 
     public void PlayDisappear () 
     {
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_pageDisappear, false);
+        AudioManager.Instance.PlaySFX (m_pageDisappear, false);
     }
 }

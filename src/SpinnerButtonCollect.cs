@@ -26,8 +26,8 @@ public class SpinnerButtonCollect : MonoBehaviour
 
         m_collectParticle.Play ();
 
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX (m_collectAudio, false);
+        AudioManager.Instance.PlaySFX (m_collectAudio, false);
 
-        SingletonBehaviour<SpinnerPage>.Instance.Close ();
+        SpinnerPage.Instance.Close ();
     }
 }

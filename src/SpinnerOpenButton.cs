@@ -12,6 +12,6 @@ public class SpinnerOpenButton : MonoBehaviour
 
     public void OpenSpinnerPage()
     {
-        SingletonBehaviour<SpinnerPage>.Instance.Open();
+        SpinnerPage.Instance.Open();
     }
 }

@@ -86,7 +86,7 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
 
         InitializeState (Spinner.State.Initial);
 
-        SingletonBehaviour<MainMenu>.Instance.MainPage.HideButtons ();
+        MainMenu.Instance.MainPage.HideButtons ();
     }
 
     public void InitializeState (Spinner.State state, int collectPrize = 0) 
@@ -327,7 +327,7 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
         m_animator.Play (m_disappearClip.name);
         m_audio.PlayDisappear ();
         
-        SingletonBehaviour<MainMenu>.Instance.MainPage.ShowButtons ();
+        MainMenu.Instance.MainPage.ShowButtons ();
 
         StartCoroutine (CloseSequence ());
     }

@@ -46,7 +46,7 @@ public class SpinnerTimer : MonoBehaviour
 
     static void Tick () 
     {
-        if (s_timeManager != SingletonBehaviour<TimeManager>.Instance) Load ();
+        if (s_timeManager != TimeManager.Instance) Load ();
 
         float now = Time.unscaledTime;
         s_timer += now - s_lastTime;
@@ -55,7 +55,7 @@ public class SpinnerTimer : MonoBehaviour
 
     static void Load () 
     {
-        s_timeManager = SingletonBehaviour<TimeManager>.Instance;
+        s_timeManager = TimeManager.Instance;
         s_lastTime = Time.unscaledTime;
 
         // The time since the stamp is added to the saved count. Without a save (first launch) a

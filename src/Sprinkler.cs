@@ -28,8 +28,8 @@ public class Sprinkler : MonoBehaviour {
                 // A trigger hit hides the splash. When nothing is hit at all, the splash keeps its
                 // last state.
                 if (hit.collider != null && !hit.collider.isTrigger) {
-                    if (hit.collider.tag == "Player" && SingletonBehaviour<GameManager>.Instance.GameState == GameState.Ingame) {
-                        SingletonBehaviour<PlayerCharacter>.Instance.Die(m_causeOfDeath);
+                    if (hit.collider.tag == "Player" && GameManager.Instance.GameState == GameState.Ingame) {
+                        PlayerCharacter.Instance.Die(m_causeOfDeath);
                     }
                     Debug.DrawLine(m_nozzle1.transform.position, hit.point);
                     ParticleSystem.Particle[] m_Particles = new ParticleSystem.Particle[m_waterParticleSystem.particleCount];

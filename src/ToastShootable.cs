@@ -26,7 +26,7 @@ public class ToastShootable : MonoBehaviour {
 			toastShootableRigid.drag = 1;
 			// Releasing all constraints lets the toast tumble freely.
 			toastShootableRigid.constraints = RigidbodyConstraints.None;
-			SingletonBehaviour<AudioManager>.Instance.PlaySFX (toastHit, transform.position, false);
+			AudioManager.Instance.PlaySFX (toastHit, transform.position, false);
 			StartCoroutine (DestroyObject ());
 			hasCollided = true;
 			// After the first contact the toast no longer carries its DeathObject component,

@@ -59,7 +59,7 @@ public class ToasterRailsEnemy : MonoBehaviour {
 
 
 
-            Vector3 playerPosition = SingletonBehaviour<PlayerCharacter>.Instance.transform.position;
+            Vector3 playerPosition = PlayerCharacter.Instance.transform.position;
             // force the toaster to always be on the same Y and Z position (so the player can never be on a different hight than the toaster
             playerPosition.y = transform.position.y;
             playerPosition.z = transform.position.z;
@@ -76,7 +76,7 @@ public class ToasterRailsEnemy : MonoBehaviour {
 			// above the player.
 			if (playerPosition.x > leftStopper.transform.position.x) {
 				if (playerPosition.x < rightStopper.transform.position.x) {
-					weaponNose.transform.LookAt (new Vector3(SingletonBehaviour<PlayerCharacter>.Instance.transform.position.x, SingletonBehaviour<PlayerCharacter>.Instance.transform.position.y + aimOffset,SingletonBehaviour<PlayerCharacter>.Instance.transform.position.z));
+					weaponNose.transform.LookAt (new Vector3(PlayerCharacter.Instance.transform.position.x, PlayerCharacter.Instance.transform.position.y + aimOffset,PlayerCharacter.Instance.transform.position.z));
 				}
 			}
 		}
@@ -100,7 +100,7 @@ public class ToasterRailsEnemy : MonoBehaviour {
 		// VelocityChange ignores mass, so the toast leaves at shootingPower units per second along
 		// the nose.
 		toastPrefabCurrent.GetComponent<Rigidbody> ().AddForce (weaponNose.transform.forward * shootingPower, ForceMode.VelocityChange);
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (toastShoot, toaster.transform.position, false);
+		AudioManager.Instance.PlaySFX (toastShoot, toaster.transform.position, false);
 	}
 
 	public void InitializeToaster ()
@@ -123,6 +123,6 @@ public class ToasterRailsEnemy : MonoBehaviour {
 
 	private void PlaySound()
 	{
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (toastShoot, toaster.transform.position, false);
+		AudioManager.Instance.PlaySFX (toastShoot, toaster.transform.position, false);
 	}
 }

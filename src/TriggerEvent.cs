@@ -97,7 +97,7 @@ public class TriggerEvent : MonoBehaviour
     bool ShouldTrigger(GameObject obj)
     {
         // Entries outside the Ingame state, such as at level end, are ignored.
-        if(SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame)
+        if(GameManager.Instance.GameState != GameState.Ingame)
             return false;
 
         if(m_triggerableByPlayer && obj.tag == "Player")
@@ -219,7 +219,7 @@ public class TriggerEvent : MonoBehaviour
 
         // stop forcemove
         if(m_stopPlayerOnTrigger)
-            SingletonBehaviour<PlayerCharacter>.Instance.StopForceMove();
+            PlayerCharacter.Instance.StopForceMove();
 
         // All coroutines start in the same frame, so the order in which steps happen depends only
         // on their delay values, not on this call order.
@@ -240,14 +240,14 @@ public class TriggerEvent : MonoBehaviour
 
         // When Skipped is set, the activation and event audio are suppressed. If m_bgTrack has a
         // clip, the else branch still switches the track.
-        if(!Skipped) SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_activationAudio, transform.position, false);
+        if(!Skipped) AudioManager.Instance.PlaySFX(m_activationAudio, transform.position, false);
         if(m_eventAudio.IsValid && !Skipped) // handle event music
             StartCoroutine(PlayEventAudioClip(m_bgTrack));
         else if(m_bgTrack.Clip != null) // handle track change without above
-            SingletonBehaviour<AudioManager>.Instance.PlayMusic(m_bgTrack);
+            AudioManager.Instance.PlayMusic(m_bgTrack);
 
         // Every trigger clears the player's hazard-zone flag.
-        SingletonBehaviour<PlayerCharacter>.Instance.IsInHazardZone = false;
+        PlayerCharacter.Instance.IsInHazardZone = false;
     }
 
 
@@ -361,7 +361,7 @@ public class TriggerEvent : MonoBehaviour
     IEnumerator PlayEventAudioClip(AudioClipData data = null)
     {
         yield return new WaitForSeconds(m_delayBeforeEventAudio);
-        SingletonBehaviour<AudioManager>.Instance.InterruptMusicWithClip(m_eventAudio, data);
+        AudioManager.Instance.InterruptMusicWithClip(m_eventAudio, data);
     }
 
     #endregion

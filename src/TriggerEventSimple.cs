@@ -52,7 +52,7 @@ public class TriggerEventSimple : MonoBehaviour
     /// </summary>
     bool ShouldTrigger(GameObject obj)
     {
-        if (SingletonBehaviour<GameManager>.Instance.GameState != GameState.Ingame)
+        if (GameManager.Instance.GameState != GameState.Ingame)
         {
             return false;
         }

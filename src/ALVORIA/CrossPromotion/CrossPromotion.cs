@@ -226,7 +226,7 @@ namespace ALVORIA.CrossPromotion
 
             foreach (var item in Data.ItemData)
             {
-                if (item.ID == SingletonBehaviour<CrossPromotion>.Instance.ID)
+                if (item.ID == CrossPromotion.Instance.ID)
                 {
                     continue;
                 }

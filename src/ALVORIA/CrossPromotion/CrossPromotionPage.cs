@@ -50,7 +50,7 @@ public class CrossPromotionPage : Popup {
 
         foreach (var item in ALVORIA.CrossPromotion.CrossPromotion.Data.ItemData)
         {
-            if (item.ID == SingletonBehaviour<ALVORIA.CrossPromotion.CrossPromotion>.Instance.ID)
+            if (item.ID == ALVORIA.CrossPromotion.CrossPromotion.Instance.ID)
             {
                 continue;
             }
