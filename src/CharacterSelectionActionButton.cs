@@ -108,8 +108,7 @@ public class CharacterSelectionActionButton : MonoBehaviour {
 	{
 		SetContentState(m_buySCContent);
 
-		// This shown price must stay equal to the 200 checked and deducted in PurchaseSC.
-		m_SCPriceText.text = 200.ToString();
+		m_SCPriceText.text = Constants.CharacterSCPrice.ToString();
 
 		PressAction = PurchaseSC;
 	}
@@ -121,9 +120,9 @@ public class CharacterSelectionActionButton : MonoBehaviour {
 	//
 	void PurchaseSC()
 	{
-		if(ResourceManager.HasEnoughSC(200))
+		if(ResourceManager.HasEnoughSC(Constants.CharacterSCPrice))
 		{
-			ResourceManager.DeductSC(200);
+			ResourceManager.DeductSC(Constants.CharacterSCPrice);
 			m_characterSelection.UnlockCharacter();
 			AudioManager.Instance.PlaySFX(m_purchaseAudio);
 		}

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class Constants {
 
-    /// <summary>
-    /// SaveData.GetSCAmount repeats this value as its default.
-    /// </summary>
     public const int StartSCAmount = 200;
     public const float ReviveTime = 5f;
     public const int CharacterSCPrice = 200;

@@ -234,7 +234,7 @@ public class EpisodePage : MonoBehaviour {
 
 		// For example 10 required and 6 owned gives 4 * 25 = 100 coins. At or above the
 		// requirement the price is zero or below.
-		m_unlockPrice = (requiredStars - currentStars) * 25;
+		m_unlockPrice = (requiredStars - currentStars) * Constants.SingleStarSCValue;
 
 		m_currentStarsText.text = currentStars.ToString();
 		m_requiredStarsText.text = requiredStars.ToString();

@@ -30,8 +30,7 @@ public class InAppPurchasePage : SingletonBehaviour<InAppPurchasePage>
         _pos.y += 20;
         transform.position = _pos;
 
-        // Shown reward amount matches the 50 granted in OnAdCompleted; change both together.
-        m_adSCText.text = 50.ToString();
+        m_adSCText.text = Constants.SCRewardedAd.ToString();
 
         // Both views stay hidden until OpenStore picks one from the IAP state.
         m_storeOnline.SetActive(false);
@@ -124,8 +123,8 @@ public class InAppPurchasePage : SingletonBehaviour<InAppPurchasePage>
     private void OnAdCompleted()
     {
         // Currency is granted before the result popup shows, only on a completed ad.
-        ResourceManager.AddSC(50);
-        m_videoResultPopup.InitializeSuccessWithAmount(50);
+        ResourceManager.AddSC(Constants.SCRewardedAd);
+        m_videoResultPopup.InitializeSuccessWithAmount(Constants.SCRewardedAd);
 
         // Callbacks are removed after either result so a later ad does not reuse this page's
         // handlers.

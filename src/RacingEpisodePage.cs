@@ -153,7 +153,7 @@ public class RacingEpisodePage : MonoBehaviour
         // Each missing star costs 25. For example, 30 required and 22 owned gives 8 × 25 = 200.
         // This is reached only for locked episodes, where IsEpisodeLocked found too few stars, so
         // the price is positive.
-        m_unlockPrice = (requiredStars - currentStars) * 25;
+        m_unlockPrice = (requiredStars - currentStars) * Constants.SingleStarSCValue;
 
         m_currentStarsText.text = currentStars.ToString();
         m_requiredStarsText.text = requiredStars.ToString();

@@ -161,8 +161,8 @@ public class RevivePage : Popup
                 yield break;
             }
             m_timer.value = Mathf.Lerp(1,0,time);
-            // Dividing by 5 makes the slider go from 1 to 0 over about 5 seconds of scaled time.
-            time += Time.deltaTime / 5;
+            // The slider runs from 1 to 0 over the revive time, 5 seconds of scaled time.
+            time += Time.deltaTime / Constants.ReviveTime;
             yield return null;
         }
         Close();

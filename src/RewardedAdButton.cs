@@ -7,7 +7,7 @@ public class RewardedAdButton : MonoBehaviour
     /// <summary>
     /// Each completed ad grants 150 soft currency, shown on the label as "+150".
     /// </summary>
-    const int SCReward = 150;
+    const int SCReward = Constants.SCRewardedAdLevelEnd;
     public Text m_text;
     void Start()
     {

@@ -66,8 +66,7 @@ public static class SaveData
 
     public static int GetSCAmount()
     {
-        // This default repeats Constants.StartSCAmount; keep the two equal.
-        return PlayerPrefs.GetInt("CoinAmount", 200);
+        return PlayerPrefs.GetInt("CoinAmount", Constants.StartSCAmount);
     }
 
     public static void SaveDashPurchased()

@@ -17,8 +17,7 @@ public class VideoResultPopup : Popup {
         m_contentSuccess.SetActive(true);
         m_contentFailed.SetActive(false);
 
-        // This path always shows a fixed reward of 150.
-        m_textAmount.text = 150.ToString();
+        m_textAmount.text = Constants.SCRewardedAdLevelEnd.ToString();
     }
 
     public void InitializeSuccessWithAmount(int amount)
