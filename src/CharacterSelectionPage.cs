@@ -246,7 +246,7 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
 
         int currentPosition = 0;
         string text = m_currentSelectedCharacter.Name;
-        float m_typeDelay    = 0.05f;
+        float typeDelay    = 0.05f;
         string previous     = string.Empty;
 
         // One character every 0.05 s, so an 8-letter name takes about 0.4 s.
@@ -255,7 +255,7 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
             if(currentPosition < text.Length)
                 SetName(previous += text[currentPosition++]);
 
-            yield return new WaitForSeconds(m_typeDelay);
+            yield return new WaitForSeconds(typeDelay);
         }
 
         aSource.Stop();

@@ -31,7 +31,7 @@ public class GameOverRacingPage : MonoBehaviour
     private int m_currentTotalScore;
 
     // Speed of the scroll
-    private float m_scoreScrollTime = 1f;
+    private float m_scoreScrollSpeed = 1f;
     // Timer between scores
     private float m_delayBetweenScrolls = 0.5f;
 
@@ -131,7 +131,7 @@ public class GameOverRacingPage : MonoBehaviour
         // again before the next.
         AudioSource aSource = AudioManager.Instance.PlaySFX(m_countLoop, true);
 
-        // With m_scoreScrollTime at 1, each count runs about one second. The last Lerp frame can
+        // With m_scoreScrollSpeed at 1, each count runs about one second. The last Lerp frame can
         // stop short of the target, so the exact value is set after the loop.
         while (timer <= 1f)
         {
@@ -140,7 +140,7 @@ public class GameOverRacingPage : MonoBehaviour
 
             m_timePointsText.text = "+" + score.ToString();
 
-            timer += Time.deltaTime * m_scoreScrollTime;
+            timer += Time.deltaTime * m_scoreScrollSpeed;
             yield return null;
         }
 
@@ -160,7 +160,7 @@ public class GameOverRacingPage : MonoBehaviour
 
             m_rankPointsText.text = "+" + score.ToString();
 
-            timer += Time.deltaTime * m_scoreScrollTime;
+            timer += Time.deltaTime * m_scoreScrollSpeed;
             yield return null;
         }
 
@@ -180,7 +180,7 @@ public class GameOverRacingPage : MonoBehaviour
 
             m_physicsPointsText.text = "+" + score.ToString();
 
-            timer += Time.deltaTime * m_scoreScrollTime;
+            timer += Time.deltaTime * m_scoreScrollSpeed;
             yield return null;
         }
 

@@ -74,7 +74,7 @@ public class LevelButton : MonoBehaviour
         if (LevelDefinition.Missions == null)
             return;
 
-        int amountOfMisisonsCompleted = 0;
+        int amountOfMissionsCompleted = 0;
 
         for (int i = 0; i < LevelDefinition.Missions.Length; i++)
         {
@@ -82,13 +82,13 @@ public class LevelButton : MonoBehaviour
 
             if (SaveData.IsMissionCompleted(LevelDefinition, mission))
             {
-                amountOfMisisonsCompleted++;
+                amountOfMissionsCompleted++;
             }
         }
 
         // Stars fill from index 0 in order, so m_levelButtonStars needs at least as many entries
         // as the level has missions.
-        for (int i = 0; i < amountOfMisisonsCompleted; i++)
+        for (int i = 0; i < amountOfMissionsCompleted; i++)
         {
             m_levelButtonStars[i].SetActive(true);
         }

@@ -201,8 +201,8 @@ public class LevelSelection : MonoBehaviour
 
             // The last page has no next page, so the right arrow is shown only when the current
             // index is below ScreenCount - 1; with 5 pages, it is hidden on screen 4.
-            bool readyForNext = ScrollSnap.CurrentScreen() >= ScrollSnap.ScreenCount - 1;
-            m_arrowRight.SetActive(!readyForNext);
+            bool onLastScreen = ScrollSnap.CurrentScreen() >= ScrollSnap.ScreenCount - 1;
+            m_arrowRight.SetActive(!onLastScreen);
 
             // Screen 0 hides both arrows and the racing button, overriding the arrow state set
             // just above.

@@ -110,9 +110,9 @@ public class MissionManager : SingletonBehaviour<MissionManager>
         {
             // The flag passed to listeners is false only for FinishLevel goals and true for every
             // other type.
-            bool positive = mDef.CurrentMission.Type != MissionType.FinishLevel;
+            bool closeAfter = mDef.CurrentMission.Type != MissionType.FinishLevel;
 
-            OnMissionUpdated.Invoke(mDef, positive);
+            OnMissionUpdated.Invoke(mDef, closeAfter);
         }
     }
 

@@ -50,10 +50,10 @@ public class Projectile : MonoBehaviour
 	{
 		m_rb.AddForce(transform.forward * m_shootingForce + Vector3.up * m_shootingUpForce, ForceMode.Impulse);
 		// Each axis gets its own spin in [-m_angularVelocity, m_angularVelocity]; 0 means no spin.
-		float randomAngular = Random.Range(-m_angularVelocity, m_angularVelocity);
-		float randomAngular2 = Random.Range(-m_angularVelocity, m_angularVelocity);
-		float randomAngular3 = Random.Range(-m_angularVelocity, m_angularVelocity);
-		m_rb.angularVelocity = new Vector3(randomAngular, randomAngular2, randomAngular3);
+		float randomAngularX = Random.Range(-m_angularVelocity, m_angularVelocity);
+		float randomAngularY = Random.Range(-m_angularVelocity, m_angularVelocity);
+		float randomAngularZ = Random.Range(-m_angularVelocity, m_angularVelocity);
+		m_rb.angularVelocity = new Vector3(randomAngularX, randomAngularY, randomAngularZ);
 
 		if (m_destroyAfter)
 		{
@@ -66,10 +66,10 @@ public class Projectile : MonoBehaviour
 	public void ShootWithForce(Vector3 force)
 	{
 		m_rb.AddForce(force, ForceMode.Impulse);
-		float randomAngular = Random.Range(-m_angularVelocity, m_angularVelocity);
-		float randomAngular2 = Random.Range(-m_angularVelocity, m_angularVelocity);
-		float randomAngular3 = Random.Range(-m_angularVelocity, m_angularVelocity);
-		m_rb.angularVelocity = new Vector3(randomAngular, randomAngular2, randomAngular3);
+		float randomAngularX = Random.Range(-m_angularVelocity, m_angularVelocity);
+		float randomAngularY = Random.Range(-m_angularVelocity, m_angularVelocity);
+		float randomAngularZ = Random.Range(-m_angularVelocity, m_angularVelocity);
+		m_rb.angularVelocity = new Vector3(randomAngularX, randomAngularY, randomAngularZ);
 
 		if (m_destroyAfter)
 		{

@@ -20,7 +20,7 @@ public class PuzzleCatapult : MonoBehaviour {
 
 	public GameObject staticColliders1, staticColliders2;
 
-	private bool weightHasFellDow, isArmed, hasLaunched;
+	private bool weightHasFallenDown, isArmed, hasLaunched;
 
 	public Collider eventCollider;
 	// Use this for initialization
@@ -38,15 +38,15 @@ public class PuzzleCatapult : MonoBehaviour {
 
 		if(heightDif > .3f)
 		{	
-			// weightHasFellDow makes the load animation and Arming run only once.
-			if(!weightHasFellDow)
+			// weightHasFallenDown makes the load animation and Arming run only once.
+			if(!weightHasFallenDown)
 			{
 				//fall down and arm
 				basketAnimation.Play (basketLoadClip.name);
 				// Four points route the basket line over both edges to the weight. Before the
 				// drop, only point 1 follows the weight.
 				basketLineRenderer.positionCount = 4;
-				weightHasFellDow = true;
+				weightHasFallenDown = true;
 				StartCoroutine (Arming ());
 			}
 

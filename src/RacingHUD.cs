@@ -69,11 +69,11 @@ public class RacingHUD : MonoBehaviour
         }
         SetStringToText(rStr, m_rankTexts);
 
-        int currenLap = GameManager.Instance.Lap;
+        int currentLap = GameManager.Instance.Lap;
         // The clamp keeps the lap between 1 and Laps. With 3 laps, lap 0 shows "1/3" and lap 4
         // shows "3/3".
-        currenLap = Mathf.Clamp(currenLap, 1, RacingLevelData.Instance.Laps);
-        string lapsStr = currenLap + "/" + RacingLevelData.Instance.Laps;
+        currentLap = Mathf.Clamp(currentLap, 1, RacingLevelData.Instance.Laps);
+        string lapsStr = currentLap + "/" + RacingLevelData.Instance.Laps;
 
         SetStringToText(lapsStr, m_lapTexts);
     }

@@ -211,29 +211,29 @@ public static class SaveData
         PlayerPrefsX.SetBool(m_levelDataPrefix + lDef.Scene + m_lockedPrefix, locked);
     }
 
-    public static void SaveLevelData(LevelDefinition lDev, int starCount)
+    public static void SaveLevelData(LevelDefinition lDef, int starCount)
     {
-        PlayerPrefs.SetInt(m_levelDataPrefix + lDev.Scene + m_starCountSuffix, starCount);
+        PlayerPrefs.SetInt(m_levelDataPrefix + lDef.Scene + m_starCountSuffix, starCount);
     }
 
     /// <summary>
     /// Score and time bests are kept separately, so they may come from different runs: stored 500
     /// and 30s, then a new 400 and 25s, leaves 500 and 25s.
     /// </summary>
-    public static void SaveLevelData(LevelDefinition lDev, int score, float time)
+    public static void SaveLevelData(LevelDefinition lDef, int score, float time)
     {
         // With the default of 0, a score of 0 or less is never stored.
-        int knownBestScore = PlayerPrefs.GetInt(m_levelDataPrefix + lDev.Scene + m_bestScoreSuffix);
+        int knownBestScore = PlayerPrefs.GetInt(m_levelDataPrefix + lDef.Scene + m_bestScoreSuffix);
         // The infinity default lets any finite first time be stored.
-        float knownBestTime = PlayerPrefs.GetFloat(m_levelDataPrefix + lDev.Scene + m_bestTimeSuffix, float.PositiveInfinity);
+        float knownBestTime = PlayerPrefs.GetFloat(m_levelDataPrefix + lDef.Scene + m_bestTimeSuffix, float.PositiveInfinity);
 
         if (score > knownBestScore)
         {
-            PlayerPrefs.SetInt(m_levelDataPrefix + lDev.Scene + m_bestScoreSuffix, score);
+            PlayerPrefs.SetInt(m_levelDataPrefix + lDef.Scene + m_bestScoreSuffix, score);
         }
         if (time < knownBestTime)
         {
-            PlayerPrefs.SetFloat(m_levelDataPrefix + lDev.Scene + m_bestTimeSuffix, time);
+            PlayerPrefs.SetFloat(m_levelDataPrefix + lDef.Scene + m_bestTimeSuffix, time);
         }
     }
 

@@ -124,18 +124,18 @@ public class SpinnerRing : MonoBehaviour
         // The 22.5° offset centres each sector on a slot. Example: z = 100 gives 122.5, then 122.5
         // / 45 = 2.72, which rounds up to index 3. The result is 1..8, or 0 only when z is exactly
         // 337.5.
-        float idx = transform.eulerAngles.z + 22.5f;
-        idx %= 360.0f;
+        float angle = transform.eulerAngles.z + 22.5f;
+        angle %= 360.0f;
 
-        return Mathf.CeilToInt (idx / 45.0f);
+        return Mathf.CeilToInt (angle / 45.0f);
     }
 
     public bool ValidForTickAudio () 
     {
-        float idx = transform.eulerAngles.z + 22.5f;
+        float angle = transform.eulerAngles.z + 22.5f;
         // Uses the same sector offset, but floor and mod 8 give 0..7. Returns true once per sector
         // crossed, so each slot passed yields one tick.
-        int currentIndex = Mathf.FloorToInt (idx / 45.0f);
+        int currentIndex = Mathf.FloorToInt (angle / 45.0f);
         currentIndex %= 8;
 
         if (currentIndex != m_lastIndex) 

@@ -32,18 +32,18 @@ public class Sprinkler : MonoBehaviour {
                         PlayerCharacter.Instance.Die(m_causeOfDeath);
                     }
                     Debug.DrawLine(m_nozzle1.transform.position, hit.point);
-                    ParticleSystem.Particle[] m_Particles = new ParticleSystem.Particle[m_waterParticleSystem.particleCount];
-                    m_waterParticleSystem.GetParticles(m_Particles);
-                    for (int i = 0; i < m_Particles.Length; ++i) {
+                    ParticleSystem.Particle[] particles = new ParticleSystem.Particle[m_waterParticleSystem.particleCount];
+                    m_waterParticleSystem.GetParticles(particles);
+                    for (int i = 0; i < particles.Length; ++i) {
                         // Particles farther from the nozzle than the hit point get zero lifetime,
                         // so the stream visibly ends at the obstacle.
-                        if (Vector3.Distance(m_nozzle1.transform.position, m_Particles[i].position) > Vector3.Distance(m_nozzle1.transform.position, hit.point)) {
-                            m_Particles[i].remainingLifetime = 0.0f;
-                            m_Particles[i].velocity = new Vector3(0f, 0f, 0f);
-                            m_Particles[i].startSize = 0;
+                        if (Vector3.Distance(m_nozzle1.transform.position, particles[i].position) > Vector3.Distance(m_nozzle1.transform.position, hit.point)) {
+                            particles[i].remainingLifetime = 0.0f;
+                            particles[i].velocity = new Vector3(0f, 0f, 0f);
+                            particles[i].startSize = 0;
                         }
                     }
-                    m_waterParticleSystem.SetParticles(m_Particles, m_waterParticleSystem.particleCount);
+                    m_waterParticleSystem.SetParticles(particles, m_waterParticleSystem.particleCount);
 
                     m_streamSplash.SetActive(true);
                     m_streamSplash.transform.position = hit.point;
@@ -60,10 +60,10 @@ public class Sprinkler : MonoBehaviour {
 		// happens after that.
 		isAlive = false;
 		m_sprinklerAnimation.Stop();
-		StartCoroutine(StopCoroutine());
+		StartCoroutine(StopSequence());
 	}
 
-	IEnumerator StopCoroutine () {
+	IEnumerator StopSequence () {
 		// The head's die animation, audio stop and hiding of objects come 2.1 seconds after the
 		// main animation stops.
 		yield return new WaitForSeconds(2.1f);

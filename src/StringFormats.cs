@@ -4,15 +4,15 @@ public static class StringFormats
 {
 	public static int RoundNumberToThreeDigits(int num)
 	{
-		int m = 1;
+		int unit = 1;
 		if (num >= 1000000000) {
-			m = 1000000000;
+			unit = 1000000000;
 		} else if (num >= 1000000) {
-			m = 1000000;
+			unit = 1000000;
 		} else if (num >= 1000) {
-			m = 1000;
+			unit = 1000;
 		}
-		return (num / m) * m;
+		return (num / unit) * unit;
 	}
 
 	// Rounds down number to three significant digits and abbreviates it with K, M or B

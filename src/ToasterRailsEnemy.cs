@@ -96,10 +96,10 @@ public class ToasterRailsEnemy : MonoBehaviour {
 
 	private void Shoot()
 	{
-		GameObject toastPrefabCurrent = Instantiate (toastPrefab, weaponNose.transform.position, weaponNose.transform.rotation);
+		GameObject toast = Instantiate (toastPrefab, weaponNose.transform.position, weaponNose.transform.rotation);
 		// VelocityChange ignores mass, so the toast leaves at shootingPower units per second along
 		// the nose.
-		toastPrefabCurrent.GetComponent<Rigidbody> ().AddForce (weaponNose.transform.forward * shootingPower, ForceMode.VelocityChange);
+		toast.GetComponent<Rigidbody> ().AddForce (weaponNose.transform.forward * shootingPower, ForceMode.VelocityChange);
 		AudioManager.Instance.PlaySFX (toastShoot, toaster.transform.position, false);
 	}
 

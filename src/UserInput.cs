@@ -28,7 +28,7 @@ public class UserInput : SingletonBehaviour<UserInput>
     private bool m_inputEnabled = true;
 
     private float m_swipeThreshold = 30f;
-    private float m_currentDPI = 96f;
+    private float m_baseDPI = 96f;
 
     #endregion
 
@@ -38,8 +38,8 @@ public class UserInput : SingletonBehaviour<UserInput>
     {
         // Scales the swipe threshold by whole multiples of a 96 DPI baseline, e.g. 300 DPI gives
         // (int)3.125 = 3, so 90 pixels. Screens at or below 96 keep 30.
-        if (Screen.dpi > m_currentDPI)
-            m_swipeThreshold = Mathf.Max(m_swipeThreshold, (int)(Screen.dpi / m_currentDPI) * m_swipeThreshold);
+        if (Screen.dpi > m_baseDPI)
+            m_swipeThreshold = Mathf.Max(m_swipeThreshold, (int)(Screen.dpi / m_baseDPI) * m_swipeThreshold);
     }
 
     public void SetInputEnabled(bool enabled)

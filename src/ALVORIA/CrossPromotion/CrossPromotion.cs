@@ -112,11 +112,11 @@ namespace ALVORIA.CrossPromotion
                 Debug.Log("Downloaded Json data for cross promotion.");
 
             // Images download one at a time, so total load time grows with the item count.
-            foreach (var ItemData in Data.ItemData)
+            foreach (var itemData in Data.ItemData)
             {
                 if (m_debugEnabled)
-                    Debug.Log("Downloading cross promotion image for " + ItemData.Title);
-                WWW imageLoad = new WWW(ItemData.ImagePath);
+                    Debug.Log("Downloading cross promotion image for " + itemData.Title);
+                WWW imageLoad = new WWW(itemData.ImagePath);
                 yield return imageLoad;
 
                 // A failed download leaves the item without a sprite, not with the error texture.
@@ -124,7 +124,7 @@ namespace ALVORIA.CrossPromotion
                 {
                     Texture2D tex = imageLoad.texture;
                     // The pivot is at the bottom-left corner.
-                    ItemData.Sprite = Sprite.Create(tex,
+                    itemData.Sprite = Sprite.Create(tex,
                         new Rect(0, 0, tex.width, tex.height), Vector2.zero);
                 }
                 imageLoad.Dispose();
@@ -268,12 +268,12 @@ namespace ALVORIA.CrossPromotion
             }
 
             randomValue = UnityEngine.Random.Range(0, randomValue);
-            int temp = 0;
+            int cumulativeWeight = 0;
 
             foreach (var item in possibleItems)
             {
-                temp += System.Convert.ToInt32(item.Priority);
-                if (randomValue < temp)
+                cumulativeWeight += System.Convert.ToInt32(item.Priority);
+                if (randomValue < cumulativeWeight)
                 {
                     return item;
                 }
