@@ -49,7 +49,6 @@ public class FindableObject : MonoBehaviour
 
     void ReportMissionProgress()
     {
-        MissionDefinition missionDefinition = new MissionDefinition(MissionType.Find, m_missionObjectType, 0, 1);
-        MissionManager.Instance.ReportProgress(missionDefinition, 1);
+        MissionManager.Instance.ReportProgress(new MissionDefinition(MissionType.Find, m_missionObjectType, 0, 1), 1);
     }
 }

@@ -44,8 +44,7 @@ public class GameManager : SingletonBehaviour<GameManager> {
 		// before Start runs.
 		GameMode = GameMode.Walking;
 
-		PlayerCar playerCar = FindObjectOfType<PlayerCar>();
-		if(playerCar != null) GameMode = GameMode.Racing;
+		if(FindObjectOfType<PlayerCar>() != null) GameMode = GameMode.Racing;
 	}
 
 	void Start() {
@@ -63,8 +62,7 @@ public class GameManager : SingletonBehaviour<GameManager> {
 			// filled.
 			PlayerCar.Instance.Initialize();
 
-			Car[] cars = FindObjectsOfType<Car>();
-			Cars = cars.ToList();
+			Cars = FindObjectsOfType<Car>().ToList();
 			Lap = 0;
 		}
 
@@ -160,8 +158,7 @@ public class GameManager : SingletonBehaviour<GameManager> {
 			StartCoroutine(DelayedGameStateSwitch(3.0f));
 			StartCoroutine(CoroutineExtensions.DelayAction(() => { PlayerCar.Instance.OnGameStart(); }, 3.0f));
 
-			AICar[] ais = FindObjectsOfType<AICar>();
-			foreach(var ai in ais) ai.StartRace();
+			foreach(var ai in FindObjectsOfType<AICar>()) ai.StartRace();
 
 			// Ranks refresh every frame until level completion stops this routine.
 			m_rankUpdateRoutine = StartCoroutine(UpdateRanksRoutine());
@@ -264,8 +261,7 @@ public class GameManager : SingletonBehaviour<GameManager> {
 		Cars.Sort((a, b) => { return b.TotalProgress.CompareTo(a.TotalProgress); });
 
 		for(int i = 0; i < Cars.Count; i++) {
-			Car car = Cars[i];
-			car.SetRanking(i);
+			Cars[i].SetRanking(i);
 		}
 	}
 }

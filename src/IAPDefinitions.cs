@@ -22,7 +22,7 @@ public class IAPDefinitionSCPack
 	public int GetBonusPercent()
 	{
 		// Integer-truncated percent of the base amount: 3000 bonus on 6000 gives 50.
-		return (int)(((float)BonusAmount / (float)Amount)*100);
+		return (int)(((float)BonusAmount / Amount)*100);
 	}
 }
 

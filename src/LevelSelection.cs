@@ -105,8 +105,7 @@ public class LevelSelection : MonoBehaviour
             EpisodePage epPage = epPages[i];
             for (int j = 0; j < epPage.LevelButtons.Length; j++)
             {
-                LevelButton btn = epPage.LevelButtons[j];
-                allLevelButtons.Add(btn);
+                allLevelButtons.Add(epPage.LevelButtons[j]);
             }
         }
 

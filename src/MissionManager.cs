@@ -53,8 +53,7 @@ public class MissionManager : SingletonBehaviour<MissionManager>
 
     public MissionDefinition GetDuplicateMissionDefinition(MissionDefinition def)
     {
-        var mission = new MissionDefinition(def.Type, def.SubType, def.Count, 1);      
-        return mission;
+        return new MissionDefinition(def.Type, def.SubType, def.Count, 1);
     }
 	
     public void ReportProgress(MissionDefinition mDef, int addCount = 1)

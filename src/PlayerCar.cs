@@ -130,8 +130,7 @@ public class PlayerCar : SingletonBehaviour<PlayerCar>
 
 	void Update()
 	{
-		float speed = m_rb.velocity.magnitude;
-		Speed = speed;
+		Speed = m_rb.velocity.magnitude;
 		Rank = m_car.Ranking;
 
 		if (m_dirLeft && !m_dirRight) 

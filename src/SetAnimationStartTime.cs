@@ -11,7 +11,6 @@ public class SetAnimationStartTime : MonoBehaviour {
         // 1 second.
         m_anim = GetComponent<Animation>();
         AnimationState anim = m_anim[m_anim.clip.name];
-        float offset = anim.length * m_offset;
-        anim.time = offset;
+        anim.time = anim.length * m_offset;
     }
 }

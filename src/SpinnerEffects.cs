@@ -36,8 +36,7 @@ public class SpinnerEffects : MonoBehaviour
         // about 0.033.
         while (timer <= 1)
         {
-            Color c = m_flashGradient.Evaluate(timer);
-            m_flashMeshRenderer.material.color = c;
+            m_flashMeshRenderer.material.color = m_flashGradient.Evaluate(timer);
             timer += Time.deltaTime / m_flashFadeTime;
             yield return null;
         }

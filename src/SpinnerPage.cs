@@ -199,7 +199,7 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
                 m_spinner.SetHighlight (Spinner.Highlight.Full);
 
                 // Arrow.
-                m_spinner.m_arrow.gameObject.SetActive (false);;
+                m_spinner.m_arrow.gameObject.SetActive (false);
 
                 // Dims.
                 m_spinner.SetDim (Spinner.Dim.All_Holes);
