@@ -318,7 +318,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
             source.ASource.Play();
             // A looping sound reserves its pooled source for an infinite time, so that source is
-            // not handed out again by the shown code.
+            // not handed out again.
             if (loop)
                 source.OnPlay(Mathf.Infinity);
             else

@@ -64,7 +64,7 @@ public class IngameCurrencyHUD : MonoBehaviour
 
     public void CollectSC()
     {
-        // This increment has no lasting effect, since ShowSequence sets m_delay to 3 on each show.
+        // While the counter shows, each coin keeps it up a second longer; each new show starts at 3.
         m_delay++;
 
         StartCoroutine(AnimationSequence());
@@ -108,7 +108,7 @@ public class IngameCurrencyHUD : MonoBehaviour
 
         float time = 0f;
 
-        // Hides three seconds after showing, no matter how many coins arrive meanwhile.
+        // Hides three seconds after showing, plus a second for each coin collected meanwhile.
         while (time <= m_delay)
         {
             time += Time.deltaTime;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// In-race panel that slides in to show progress on the current level's missions, one item per
+/// In-level panel that slides in to show progress on the current level's missions, one item per
 /// mission.
 /// </summary>
 public class IngameMissionsPage : Popup

@@ -1,5 +1,5 @@
 /// <summary>
-/// Goal category of a mission. The names are part of save keys. Every level's first mission is set
+/// Goal category of a mission. The names are part of save keys. A level's finish mission is set
 /// as FinishLevel and its text is looked up as Rescue, so the two are the same value.
 /// </summary>
 public enum MissionType

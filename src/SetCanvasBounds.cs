@@ -32,7 +32,7 @@ public class SetCanvasBounds : MonoBehaviour
         Vector2 anchorMin = area.position;
         Vector2 anchorMax = area.position + area.size;
 
-        // Divide by canvas width and height to convert to relative values
+        // Divide by screen width and height to convert to relative values
         anchorMin.x /= Screen.width;
         anchorMin.y /= Screen.height;
         anchorMax.x /= Screen.width;
